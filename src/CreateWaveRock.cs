@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no behaviour of its own.
+/// </summary>
+public class CreateWaveRock : MonoBehaviour
+{
+	void Start ()
+    {
+	
+	}
+	void Update ()
+    {
+	
+	}
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Sale dialog that slides to y = 0 and shows one of its pack objects.
+/// </summary>
+public class DialogSaleItem: Singleton<DialogSaleItem> {
+    public GameObject[] pack;
+
+    private Vector3 savePosition;
+
+    // Use this for initialization
+    void Start () {
+        savePosition = this.transform.position;
+    }
+
+    private void OnEnable()
+    {
+    }
+
+    private void OnDisable()
+    {
+    }
+
+    public void Hide()
+    {
+        this.transform.position = savePosition;
+    }
+
+    public void Show(int item)
+    {
+        this.transform.DOMoveY(0, 0.3f).SetEase(Ease.OutQuad);
+
+        // item must be a valid index into pack. Packs turned on here are never turned off in this
+        // class.
+        pack[item].SetActive(true);
+    }
+
+    public void OnClickNo(){
+    }
+
+    public void OnClickYes()
+    {
+    }
+
+    private void HanderClickBuy(){
+    }
+}

@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+
+public class GPSManager : SingletonGame<GPSManager>
+{
+
+    public bool IsActive;
+    public bool IsAuthenticate;
+    public List<string> LeaderBoards;
+
+    public string usernamePVP = string.Empty;
+    // Start is called before the first frame update
+    private void Start()
+    {
+        // Sign-in starts only when both flags are set in the inspector.
+        if (IsActive && IsAuthenticate)
+        {
+            Authenticate(null);
+        }
+    }
+
+
+    private void Authenticate(Action callback)
+    {
+        Social.localUser.Authenticate((success) =>
+        {
+            if (success)
+            {
+                usernamePVP = Social.localUser.userName;
+
+                if (callback != null)
+                {
+                    callback.Invoke();
+                }
+
+            }
+            else
+            {
+                // On failure this retries with no delay or limit and drops the caller's callback,
+                // so a callback passed in runs only if the first attempt succeeds.
+                Authenticate(null);
+            }
+        });
+    }
+
+    public void AuthenticateAndShowLeaderBoard()
+    {
+    }
+
+
+    public void ShowLeaderBoard(string leaderBoard)
+    {
+    }
+
+    public void ShowAllLeaderBoard()
+    {
+    }
+
+
+    public void UnLockAchievement(string achievement, Action callBackSuccess)
+    {
+    }
+
+    public void ShowAchievementUI()
+    {
+    }
+
+
+    private static Action<IAchievement[]> ln;
+
+    public void PutAchivement(string id, int value, Action callBackSuccess)
+    {
+    }
+
+
+
+
+
+
+    public void PutScore(long score, string leaderBoard)
+    {
+    }
+
+    public void PutLevel(int level)
+    {
+        // LeaderBoards must hold at least five entries in a fixed order: level, score, wave, star,
+        // then PvP at index 4.
+        PutScore(level, LeaderBoards[0]);
+    }
+
+    public void PutHighestScore()
+    {
+        int num = 0;
+        for (int i = 1; i <= 60; i++)
+        {
+            // Sums the per-level values for levels 1 to 60; a level with no stored key counts as
+            // 0, so unplayed levels add nothing.
+            num += PlayerPrefs.GetInt(EncryptManager.decode("KwYKRjALBhEO") + i, 0);
+        }
+        PutScore(num, LeaderBoards[1]);
+    }
+
+    public void PutHighestWave(int wave)
+    {
+        PutScore(wave, LeaderBoards[2]);
+    }
+
+    public void PutHighStar()
+    {
+        int num = PlayerPrefs.GetInt("SumStar", 0);
+        // Each call adds one to the stored star total before submitting, so calling it twice for
+        // one star counts that star twice.
+        num++;
+        PlayerPrefs.SetInt("SumStar", num);
+        PutScore(num, LeaderBoards[3]);
+    }
+
+    public void PutPvP()
+    {
+        int num = PlayerPrefs.GetInt("WinMulti", 0);
+        int num2 = PlayerPrefs.GetInt("LoseMulti", 0);
+        // Wins minus losses, floored at 0: 3 wins and 7 losses submit 0, not -4.
+        int num3 = num - num2;
+        if (num3 < 0)
+        {
+            num3 = 0;
+        }
+        PutScore(num3, LeaderBoards[4]);
+    }
+
+
+    public void GetALlAchiverment()
+    {
+        Social.LoadAchievements((IAchievement[] achievements) =>
+        {
+            // An empty result logs "Null" rather than an empty list.
+            if (achievements.Length > 0)
+            {
+                Debug.Log("Got " + achievements.Length + " achievement instances");
+                string myAchievements = "My achievements:\n";
+                foreach (IAchievement achievement in achievements)
+                {
+                    myAchievements +=
+                        "\t" + achievement.id +
+                        " " + achievement.percentCompleted +
+                        " " + achievement.completed +
+                        " " + achievement.lastReportedDate +
+                        achievement.ToString() + " \n";
+                }
+                Debug.Log(myAchievements);
+            }
+            else
+            {
+                Debug.Log("Null");
+            }
+
+        });
+    }
+
+
+
+}

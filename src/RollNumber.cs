@@ -1,0 +1,98 @@
+using UnityEngine;
+
+/// <summary>
+/// Counts the shown number from begin to end over timeRoll seconds, or shows a stored best value
+/// without rolling.
+/// </summary>
+public class RollNumber : MonoBehaviour {
+	public int begin;
+	public int end;
+	float tmp;
+	float speed;
+	public bool hightScore;
+	public bool highWave;
+	int fadeCout = 5;
+	public TextMesh mesh;
+	float sec;
+	float timeRoll=1f;
+	bool roll;
+	void Start () {
+	
+	}
+
+	void OnEnable () {
+		// Speed is the whole span per second; rolling 0 to 500 in one second adds 500 per second.
+		speed = end - begin;
+		tmp = begin;
+		if (hightScore) {
+			roll = false;
+			mesh.text = PlayerPrefs.GetInt (EncryptManager.decode("KwYKRjALBhEO") + GameManager.levelScene,0) + string.Empty;
+		}
+		if (highWave) {
+			roll = false;
+			mesh.text = PlayerPrefs.GetInt (EncryptManager.decode("KwYKRjQJHwY="),1) + string.Empty;
+		}
+	}
+
+	public void SetRoll(){
+		roll = false;
+		begin = 0;
+		tmp = begin;
+	}
+	void Update () {
+		// Here roll set to true means finished, so Update stops.
+		if (roll) {
+			return;
+		}
+		sec += Time.deltaTime;
+		if ((int)tmp != end) {
+			tmp += Time.deltaTime * speed;
+			// Snaps to end once the time runs out, or once the value drops to zero or below while
+			// counting down.
+			if (sec >= timeRoll || tmp <= 0) {
+				tmp = end;
+				begin = end;
+				roll = true;
+			}
+			mesh.text = (int)tmp + string.Empty;
+
+		}
+	}
+
+	public void Roll(int start,int finish,float time=1f){
+		sec = 0;
+		roll = false;
+		begin = start;
+		end = finish;
+		speed = end - begin;
+		tmp = begin;
+		timeRoll = time;
+	}
+
+	public void UpdateHighScore(){
+		mesh.text = PlayerPrefs.GetInt (EncryptManager.decode("KwYKRjALBhEO") + GameManager.levelScene,0) + string.Empty;
+		Fade ();
+	}
+
+	public void UpdateHighWave(){
+		mesh.text = PlayerPrefs.GetInt (EncryptManager.decode("KwYKRjQJHwY="),1) + string.Empty;
+		Fade ();
+	}
+	void Fade(){
+		for (int a = 0; a < transform.childCount; a++) {
+			transform.GetChild (a).gameObject.SetActive (false);
+		}
+		Invoke (EncryptManager.decode("JQ4JS1E="), 0.15f);
+	}
+	void Fade2(){
+		// Each pass re-shows the children and plans another blink; after five passes it stops, and
+		// the counter is never reset.
+		fadeCout--;
+		for (int a = 0; a < transform.childCount; a++) {
+			transform.GetChild (a).gameObject.SetActive (true);
+		}
+		if (fadeCout == 0)
+			return;
+		Invoke (EncryptManager.decode("JQ4JSw=="), 0.15f);
+	}
+}
