@@ -32,7 +32,7 @@ public class DialogConfirm : Singleton<DialogConfirm>
     {
         transform.position = savePosition;
     }
-    public void Show(string content, Action OnYesAction, Action OnNoAction = null)
+    public void Show(string content, Action OnYesAction = null, Action OnNoAction = null)
     {
         transform.DOMoveY(0, .3f).SetEase(Ease.OutQuad);
         YesAction = OnYesAction;

@@ -71,7 +71,7 @@ public class GPSManager : SingletonGame<GPSManager>
 
     private static Action<IAchievement[]> ln;
 
-    public void PutAchivement(string id, int value, Action callBackSuccess)
+    public void PutAchivement(string id, int value, Action callBackSuccess = null)
     {
     }
 

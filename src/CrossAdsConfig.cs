@@ -1,0 +1,6 @@
+// Plain data: cross-promotion and interstitial switches.
+public class CrossAdsConfig
+{
+    public bool googlePlus;
+    public bool interShow;
+}

@@ -1,0 +1,4 @@
+// A group of rocks; only constructed by the exporters.
+public class GroupStone
+{
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+
+// The player's ship: fires while Playing, takes bonuses, loses a life on a hit.
+public class PlayerController : MonoBehaviour
+{
+    public int typeBull;
+    public int levelBull;
+    public bool super;
+    public float fireRate = 0.2f;
+    public float damage = 1;
+    public float speedBullet = 20;
+    float sec;
+
+    void Start()
+    {
+        typeBull = ItemManager.startShip;
+        levelBull = 0;
+    }
+
+    void Update()
+    {
+        if (GameManager.state != GameManager.State.Playing)
+            return;
+        sec += Time.deltaTime;
+        if (sec < fireRate)
+            return;
+        sec = 0;
+        // One more bullet every three power levels, fanned 5 degrees apart.
+        int num = levelBull / 3 + 1;
+        for (int i = 0; i < num; i++)
+        {
+            float rot = (i - (num - 1) / 2f) * 5f;
+            BulletController bull = PoolUtils.Spawn<BulletController>(EncryptManager.decode("IRoBQjMECBoOFw=="), transform.position, Quaternion.Euler(new Vector3(0, 0, rot)));
+            bull.setBull(typeBull, 0, damage, speedBullet, null, typeBull + 1);
+        }
+    }
+
+    void OnTriggerEnter2D(Collider2D c)
+    {
+        if (GameManager.state != GameManager.State.Playing)
+            return;
+        BonusController bonus = c.gameObject.GetComponent<BonusController>();
+        if (bonus != null)
+        {
+            if (bonus.type == 0 || bonus.type == 7)
+            {
+                // Same cap as BonusController: 9 plus the stored limit of this ship.
+                if (levelBull < 9 + PlayerPrefs.GetInt("LimitPower" + (typeBull + 1)))
+                {
+                    levelBull++;
+                }
+            }
+            else if (bonus.type == 8)
+            {
+                super = true;
+            }
+            else
+            {
+                typeBull = bonus.type;
+            }
+            PoolUtils.Despawn(bonus.transform);
+            SingletonGame<PowerController>.Instance.UpdateText();
+            return;
+        }
+        EBull eBull = c.gameObject.GetComponent<EBull>();
+        if (eBull == null && c.gameObject.GetComponent<Enemy>() == null && c.gameObject.GetComponent<Stone>() == null)
+            return;
+        if (!ItemManager.isInvi)
+        {
+            Singleton<LifeManager>.Instance.LoseLife();
+        }
+        if (eBull != null)
+        {
+            eBull.HitFlore();
+        }
+    }
+}
