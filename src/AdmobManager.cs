@@ -52,10 +52,12 @@ public class AdmobManager : Singleton<AdmobManager>
 
     public void ShowBanner()
     {
+        AdsManager.Instance.ShowBanner();
     }
 
     public void HideBanner()
     {
+        AdsManager.Instance.HideBanner();
     }
 
     #endregion

@@ -202,7 +202,7 @@ public class ButtonController : MonoBehaviour
             }
         }
         // update so ship
-        Singleton<ItemManager>.Instance.UpdateNumLife();
+        Singleton<ItemManager>.Instance.UpdateNumLife(false);
         // gob2 must have a TextMesh child showing the remaining count, e.g. "x3".
         gob2.GetComponentInChildren<TextMesh>().text = "x" + ItemManager.numLife;
     }
@@ -245,7 +245,7 @@ public class ButtonController : MonoBehaviour
             }
         }
         // update so ship
-        Singleton<ItemManager>.Instance.UpdateNumPower();
+        Singleton<ItemManager>.Instance.UpdateNumPower(false);
         gob2.GetComponentInChildren<TextMesh>().text = "x" + ItemManager.numPower;
     }
 
@@ -285,7 +285,7 @@ public class ButtonController : MonoBehaviour
             }
         }
         // update so ship
-        Singleton<ItemManager>.Instance.UpdateNumSuper();
+        Singleton<ItemManager>.Instance.UpdateNumSuper(false);
         gob2.GetComponentInChildren<TextMesh>().text = "x" + ItemManager.numSuper;
     }
     /// <summary>
@@ -351,7 +351,7 @@ public class ButtonController : MonoBehaviour
             }
         }
         // update so ship
-        Singleton<ItemManager>.Instance.UpdateNumBoom();
+        Singleton<ItemManager>.Instance.UpdateNumBoom(false);
         gob2.GetComponentInChildren<TextMesh>().text = "x" + ItemManager.numBoom;
     }
     /// <summary>
@@ -390,7 +390,7 @@ public class ButtonController : MonoBehaviour
             }
         }
         // update so ship
-        Singleton<ItemManager>.Instance.UpdateNumShield();
+        Singleton<ItemManager>.Instance.UpdateNumShield(false);
         gob2.GetComponentInChildren<TextMesh>().text = "x" + ItemManager.numShield;
     }
 
@@ -578,7 +578,7 @@ public class ButtonController : MonoBehaviour
     }
     public void Invite()
     {
-
+        SingletonGame<FBManager>.Instance.InviteFriend();
     }
     public void LeadBoard()
     {
@@ -587,6 +587,10 @@ public class ButtonController : MonoBehaviour
     public void Setting()
     {
         gob.SetActive(true);
+    }
+    public void Play()
+    {
+        ChoseLevel();
     }
     public void ChoseLevel()
     {

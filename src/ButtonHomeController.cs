@@ -31,6 +31,6 @@ public class ButtonHomeController : MonoBehaviour
     }
     public void InviteFB()
     {
-
+        SingletonGame<FBManager>.Instance.InviteFriend();
     }
 }

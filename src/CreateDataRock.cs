@@ -58,7 +58,8 @@ public class CreateDataRock : MonoBehaviour
     /// </summary>
     public void WriteJson(string to_fileName_dot_json, JsonData content)
     {
-        string filePath = Application.dataPath + EncryptManager.decode("TCsMWgI6BgAAMg9YFkc=") + to_fileName_dot_json;
+        // Written under Resources, where SpawnRock.loadData reads it.
+        string filePath = Application.dataPath + "/Resources" + EncryptManager.decode("TCsMWgI6BgAAMg9YFkc=") + to_fileName_dot_json;
 
         if (File.Exists(filePath))
         {

@@ -41,7 +41,7 @@ public class DailyGiftManager : MonoBehaviour
             {
                 return;
             }
-            else if (System.DateTime.Now.DayOfYear <= PlayerPrefs.GetInt("Day")) 
+            else if (System.DateTime.Now.Year == PlayerPrefs.GetInt("Year") && System.DateTime.Now.DayOfYear <= PlayerPrefs.GetInt("Day"))
             {
                 return;
             }
@@ -103,6 +103,7 @@ public class DailyGiftManager : MonoBehaviour
         listChange[dayReturn].ChangeImage(1);
         // Saving today is what stops the panel from reappearing until the next day.
         PlayerPrefs.SetInt("Day", System.DateTime.Now.DayOfYear);
+        PlayerPrefs.SetInt("Year", System.DateTime.Now.Year);
         Singleton<GoldInapp>.Instance.UpdateGold(goldGift[dayReturn]);
         switch (dayReturn)
         {

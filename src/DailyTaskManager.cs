@@ -34,7 +34,7 @@ public class DailyTaskManager : MonoBehaviour
         {
             return;
         }
-        else if (System.DateTime.Now.DayOfYear > PlayerPrefs.GetInt("Day"))
+        else if (System.DateTime.Now.Year > PlayerPrefs.GetInt("Year") || System.DateTime.Now.DayOfYear > PlayerPrefs.GetInt("Day"))
         {
             StartNew();
         }

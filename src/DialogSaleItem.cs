@@ -8,6 +8,7 @@ public class DialogSaleItem: Singleton<DialogSaleItem> {
     public GameObject[] pack;
 
     private Vector3 savePosition;
+    private int shown;
 
     // Use this for initialization
     void Start () {
@@ -34,13 +35,16 @@ public class DialogSaleItem: Singleton<DialogSaleItem> {
         // item must be a valid index into pack. Packs turned on here are never turned off in this
         // class.
         pack[item].SetActive(true);
+        shown = item;
     }
 
     public void OnClickNo(){
+        Hide();
     }
 
     public void OnClickYes()
     {
+        pack[shown].GetComponentInChildren<InappButton>().OnMouseUpAsButton();
     }
 
     private void HanderClickBuy(){

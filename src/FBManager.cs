@@ -45,12 +45,12 @@ public class FBManager : SingletonGame<FBManager>
 
     public void InviteFriend()
     {
-
+        FB.AppRequest("Come and play with me!");
     }
 
     public void PostFeed(string message, string name, string description, string link, string picture)
     {
-        
+        FB.ShareLink(new System.Uri(link), name, description, new System.Uri(picture));
     }
 
     private static void HandleNotification(string message, Dictionary<string, object> additionalData, bool isActive)
@@ -60,7 +60,7 @@ public class FBManager : SingletonGame<FBManager>
 
     public void PutEventFB(string appevent,float value = 0, Dictionary<string, object> des = null)
     {
-        
+        FB.LogAppEvent(appevent, value, des);
     }
 
 }

@@ -48,24 +48,30 @@ public class GPSManager : SingletonGame<GPSManager>
 
     public void AuthenticateAndShowLeaderBoard()
     {
+        if (Social.localUser.authenticated) ShowAllLeaderBoard();
+        else Authenticate(ShowAllLeaderBoard);
     }
 
 
     public void ShowLeaderBoard(string leaderBoard)
     {
+        Social.ShowLeaderboardUI();
     }
 
     public void ShowAllLeaderBoard()
     {
+        Social.ShowLeaderboardUI();
     }
 
 
     public void UnLockAchievement(string achievement, Action callBackSuccess)
     {
+        PutAchivement(achievement, 100, callBackSuccess);
     }
 
     public void ShowAchievementUI()
     {
+        Social.ShowAchievementsUI();
     }
 
 
@@ -73,6 +79,7 @@ public class GPSManager : SingletonGame<GPSManager>
 
     public void PutAchivement(string id, int value, Action callBackSuccess = null)
     {
+        Social.ReportProgress(id, value, (success) => { if (success && callBackSuccess != null) callBackSuccess(); });
     }
 
 
@@ -82,6 +89,7 @@ public class GPSManager : SingletonGame<GPSManager>
 
     public void PutScore(long score, string leaderBoard)
     {
+        Social.ReportScore(score, leaderBoard, (success) => { });
     }
 
     public void PutLevel(int level)

@@ -29,6 +29,8 @@ public class GameManager : Singleton<GameManager>
         {
             SingletonGame<LevelManager>.Instance.level = levelScene;
             ItemManager.checkDrop = false;
+            // A new play of a level has its one revive again.
+            relifeInlevel = false;
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,19 @@ public static class Host
     public static void NoErrors()
     {
         Assert.DoesNotContain("Exception:", Log);
+    }
+
+    // The managers that the LoadStart scene holds and that play scenes find (ItemManager is left out:
+    // its Start loads the home scene). AdmobManager keeps the object across scene loads.
+    public static GameObject Managers()
+    {
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<AchivermentManager>().data = (TextAsset)Resources.Load("Achievement");
+        managers.AddComponent<GoldInapp>();
+        managers.AddComponent<GPSManager>().LeaderBoards = new List<string> { "level", "score", "wave", "star", "pvp" };
+        managers.AddComponent<AdmobManager>();
+        managers.AddComponent<GameContext>();
+        return managers;
     }
 
     public static void Frames(int count)

@@ -7,32 +7,6 @@ namespace Facebook.Unity
 {
     public delegate void InitDelegate();
 
-    public delegate void FacebookDelegate<T>(T result) where T : IResult;
-
-    public interface IResult
-    {
-        string Error { get; }
-        bool Cancelled { get; }
-    }
-
-    public interface IAppRequestResult : IResult
-    {
-        string RequestID { get; }
-    }
-
-    public interface IShareResult : IResult
-    {
-        string PostId { get; }
-    }
-
-    class FBResult : IAppRequestResult, IShareResult
-    {
-        public string Error { get; set; }
-        public bool Cancelled { get { return false; } }
-        public string RequestID { get; set; }
-        public string PostId { get; set; }
-    }
-
     public static class FB
     {
         public static bool IsInitialized { get; private set; }
@@ -80,32 +54,25 @@ namespace Facebook.Unity
             events.Add((logEvent, valueToSum, parameters));
         }
 
-        public static void AppRequest(string message, string title = "", FacebookDelegate<IAppRequestResult> callback = null)
+        // The SDK's dialogs need it initialized; either way the request is recorded.
+        public static void AppRequest(string message, string title = "")
         {
+            Answer();
             requests.Add((message, title));
-            FBResult result = Answer();
-            result.RequestID = result.Error == null ? "request" + requests.Count : null;
-            Engine.NextFrame(() => { if (callback != null) callback(result); });
         }
 
-        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
+        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null)
         {
+            Answer();
             shares.Add((contentURL, contentTitle, contentDescription, photoURL));
-            FBResult result = Answer();
-            result.PostId = result.Error == null ? "post" + shares.Count : null;
-            Engine.NextFrame(() => { if (callback != null) callback(result); });
         }
 
-        // Dialogs need the SDK initialized; otherwise the result carries an error.
-        static FBResult Answer()
+        static void Answer()
         {
-            FBResult result = new FBResult();
             if (!IsInitialized)
             {
-                result.Error = "FB.Init() has not been called";
-                Debug.Log(result.Error);
+                Debug.Log("FB.Init() has not been called");
             }
-            return result;
         }
     }
 }

@@ -154,9 +154,10 @@ namespace UnityEngine.SocialPlatforms
                 get { return name; }
             }
 
+            // The signed-in player's avatar picture (96 pixels square).
             public Texture2D image
             {
-                get { return authenticated ? Texture2D.blackTexture : null; }
+                get { return authenticated ? new Texture2D(96, 96) : null; }
             }
 
             // The platform answers on the next frame; the name is taken at sign-in.
