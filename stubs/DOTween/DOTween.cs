@@ -251,7 +251,7 @@ namespace DG.Tweening
         }
 
         // Moves from the current position through the points at constant speed.
-        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear)
+        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType)
         {
             List<Vector3> line = new List<Vector3>();
             List<float> lengths = new List<float>();

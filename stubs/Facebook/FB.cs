@@ -14,7 +14,7 @@ namespace Facebook.Unity
         // What was asked, for the host to read.
         public static int activations;
         public static List<(string name, float? valueToSum, Dictionary<string, object> parameters)> events;
-        public static List<(string message, string title)> requests;
+        public static List<string> requests;
         public static List<(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL)> shares;
 
         static FB()
@@ -28,11 +28,11 @@ namespace Facebook.Unity
             IsInitialized = false;
             activations = 0;
             events = new List<(string, float?, Dictionary<string, object>)>();
-            requests = new List<(string, string)>();
+            requests = new List<string>();
             shares = new List<(Uri, string, string, Uri)>();
         }
 
-        public static void Init(InitDelegate onInitComplete = null)
+        public static void Init(InitDelegate onInitComplete)
         {
             Engine.NextFrame(() =>
             {
@@ -55,13 +55,13 @@ namespace Facebook.Unity
         }
 
         // The SDK's dialogs need it initialized; either way the request is recorded.
-        public static void AppRequest(string message, string title = "")
+        public static void AppRequest(string message)
         {
             Answer();
-            requests.Add((message, title));
+            requests.Add(message);
         }
 
-        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null)
+        public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL)
         {
             Answer();
             shares.Add((contentURL, contentTitle, contentDescription, photoURL));

@@ -113,11 +113,11 @@ public static class PhotonNetwork
         });
     }
 
-    // As PUN: the callback goes to every Photon.MonoBehaviour on an active object that has a method of that name, with the arguments if it takes them.
+    // As PUN: the callback goes to every Photon.MonoBehaviour on an active object that has a method of that name.
     static void Callback(string name, params object[] args)
     {
         foreach (Photon.MonoBehaviour b in Object.FindObjectsOfType(typeof(Photon.MonoBehaviour)))
-            if (!Engine.Call(b, name, args.Length == 0 ? null : args) && args.Length > 0) Engine.Call(b, name, null);
+            Engine.Call(b, name, args.Length == 0 ? null : args);
     }
 }
 

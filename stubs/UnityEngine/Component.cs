@@ -11,15 +11,10 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
+        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, null, options); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            gameObject.SendMessage(methodName, value, options);
-        }
+        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -62,12 +57,6 @@ namespace UnityEngine
             foreach (Engine.InvokeEntry e in Engine.invokes) if (e.target == (object)this) e.cancelled = true;
         }
 
-        public void CancelInvoke(string methodName)
-        {
-            foreach (Engine.InvokeEntry e in Engine.invokes)
-                if (e.target == (object)this && e.name == methodName) e.cancelled = true;
-        }
-
         // Runs the routine at once up to its first yield; it then goes on in each frame's coroutine step.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -97,26 +86,19 @@ namespace UnityEngine
         internal bool done;
         int frame;
         float until;
-        Coroutine inner;
-        AsyncOperation op;
 
-        // What the routine yielded: every wait lasts at least until the next frame.
+        // What the routine yielded (null, 0 or WaitForSeconds): every wait lasts at least until the next frame.
         internal void Wait(object y)
         {
             frame = Engine.frame + 1;
-            until = 0; inner = null; op = null;
-            if (y is WaitForSeconds) until = Time.time + ((WaitForSeconds)y).seconds;
-            else if (y is Coroutine) inner = (Coroutine)y;
-            else if (y is AsyncOperation) op = (AsyncOperation)y;
-            else if (y is IEnumerator) inner = owner.StartCoroutine((IEnumerator)y);
+            until = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : 0;
         }
 
         internal bool Ready()
         {
             if (done) return false;
             if (owner.destroyed || !owner.gameObject.activeInHierarchy) { done = true; return false; }
-            return Engine.frame >= frame && Time.time >= until
-                && (inner == null || inner.done) && (op == null || op.isDone);
+            return Engine.frame >= frame && Time.time >= until;
         }
     }
 

@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale = 1f;
     }
 
@@ -43,24 +41,16 @@ namespace UnityEngine
     // Kept in memory for the run; Engine.Reset clears it.
     public static class PlayerPrefs
     {
-        internal static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+        internal static readonly Dictionary<string, int> prefs = new Dictionary<string, int>();
 
-        static T Get<T>(string key, T defaultValue)
+        public static int GetInt(string key, int defaultValue = 0)
         {
-            object v;
-            return prefs.TryGetValue(key, out v) && v is T ? (T)v : defaultValue;
+            int v;
+            return prefs.TryGetValue(key, out v) ? v : defaultValue;
         }
 
-        public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { prefs[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
-        public static void SetFloat(string key, float value) { prefs[key] = value; }
-        public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-        public static void SetString(string key, string value) { prefs[key] = value; }
-        public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { prefs.Remove(key); }
         public static void DeleteAll() { prefs.Clear(); }
-        public static void Save() { }
     }
 
     public class TextAsset : Object
@@ -99,11 +89,11 @@ namespace UnityEngine
         }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
-        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static int sleepTimeout;
     }
 
     public static class AudioListener
@@ -127,7 +117,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 }
 
+// Only imported.
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field)] public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
         internal static System.Random random = new System.Random(1);
         internal static int frame;
-        static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+        static readonly List<GameObject> destroys = new List<GameObject>();
         static readonly HashSet<KeyCode> keysReleased = new HashSet<KeyCode>();
         static List<Action> nextFrame = new List<Action>();
         static string pendingScene;
@@ -44,7 +44,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); assets.Clear();
             destroys.Clear(); nextFrame.Clear(); keysUp.Clear(); keysReleased.Clear();
             pendingScene = null; pendingOp = null; frame = 0;
-            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0; Time.timeScale = 1;
+            Time.time = Time.deltaTime = 0; Time.timeScale = 1;
             PlayerPrefs.prefs.Clear();
             random = new System.Random(1);
             QuitCalled = false; OpenedUrls.Clear();
@@ -56,7 +56,6 @@ namespace UnityEngine
         public static void Step(float seconds = 1 / 30f)
         {
             frame++;
-            Time.unscaledDeltaTime = seconds; Time.unscaledTime += seconds;
             Time.deltaTime = seconds * Time.timeScale; Time.time += Time.deltaTime;
             keysUp.Clear(); keysUp.UnionWith(keysReleased); keysReleased.Clear();
             List<Action> actions = nextFrame; nextFrame = new List<Action>();
@@ -86,8 +85,8 @@ namespace UnityEngine
             if (Tick != null) Guard(() => Tick(Time.deltaTime));
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
                 body.transform.position += (Vector3)body.velocity * Time.deltaTime;
-            for (int i = 0; i < destroys.Count; i++)
-                if (destroys[i].Value <= Time.time) { DestroyNow(destroys[i].Key); destroys.RemoveAt(i--); }
+            for (int i = 0; i < destroys.Count; i++) DestroyNow(destroys[i]);
+            destroys.Clear();
             if (pendingOp != null && pendingOp.progress < 0.9f) pendingOp.progress = Math.Min(0.9f, pendingOp.progress + 0.3f);
             else if (pendingScene != null) LoadNow();
             objects.RemoveAll(g => g.destroyed);
@@ -123,9 +122,9 @@ namespace UnityEngine
 
         internal static void NextFrame(Action action) { nextFrame.Add(action); }
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(GameObject go)
         {
-            if ((object)obj != null) destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            if ((object)go != null) destroys.Add(go);
         }
 
         internal static void LoadScene(string name, AsyncOperation op)
@@ -169,28 +168,17 @@ namespace UnityEngine
             if (!live) StopCoroutines(b);
         }
 
-        internal static void DestroyNow(Object obj)
+        internal static void DestroyNow(GameObject go)
         {
-            if (obj.destroyed) return;
-            GameObject go = obj as GameObject;
-            if (go != null)
-            {
-                List<GameObject> tree = new List<GameObject>();
-                Collect(go, tree);
-                foreach (GameObject g in tree) g.dying = true;
-                Refresh(go);
-                foreach (GameObject g in tree)
-                    foreach (Component c in g.components.ToArray()) DestroyComponent(c);
-                foreach (GameObject g in tree) g.destroyed = true;
-                if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-            }
-            else if (obj is Transform) Debug.LogError("Destroying the transform component is not permitted.");
-            else if (obj is Component)
-            {
-                DestroyComponent((Component)obj);
-                ((Component)obj).gameObject.components.Remove((Component)obj);
-            }
-            else obj.destroyed = true;
+            if (go.destroyed) return;
+            List<GameObject> tree = new List<GameObject>();
+            Collect(go, tree);
+            foreach (GameObject g in tree) g.dying = true;
+            Refresh(go);
+            foreach (GameObject g in tree)
+                foreach (Component c in g.components.ToArray()) DestroyComponent(c);
+            foreach (GameObject g in tree) g.destroyed = true;
+            if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
         }
 
         static void Collect(GameObject go, List<GameObject> tree)

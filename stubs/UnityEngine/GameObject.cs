@@ -61,20 +61,13 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
+        public T GetComponentInChildren<T>()
         {
-            foreach (Component c in components)
-                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>(false);
             return all.Length > 0 ? all[0] : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> found = new List<T>();
             Collect(this, includeInactive, found);
@@ -127,18 +120,10 @@ namespace UnityEngine
                 if (!go.destroyed && !go.IsAsset && go.activeInHierarchy) yield return go;
         }
 
-        // By name, or by path ("a/b", "/root/b") as Unity allows.
         public static GameObject Find(string name)
         {
-            bool rooted = name.StartsWith("/");
-            string[] parts = name.TrimStart('/').Split('/');
             foreach (GameObject go in Live())
-            {
-                Transform p = go.t;
-                int i = parts.Length - 1;
-                for (; i >= 0 && p != null && p.name == parts[i]; i--) p = p.parent;
-                if (i < 0 && (!rooted || p == null)) return go;
-            }
+                if (go.name == name) return go;
             return null;
         }
 

@@ -26,10 +26,8 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return (other == null || other is Object) && this == (Object)other; }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public static implicit operator bool(Object o) { return o != null; }
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
+        public static void Destroy(GameObject obj) { Engine.Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -68,33 +66,13 @@ namespace UnityEngine
             return result;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return Clone(original, null, null, null); }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return Clone(original, position, rotation, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return Clone(original, position, rotation, parent);
-        }
-
         // Deep copy of the whole object tree: every field of every component, references into the tree remapped to the copy.
-        static T Clone<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            Component comp = original as Component;
-            GameObject source = comp != null ? comp.gameObject : original as GameObject;
-            if (source == null)
-            {
-                Object copy = (Object)original.MemberwiseClone();
-                copy.name = original.name + "(Clone)";
-                return (T)copy;
-            }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             List<Component> pairs = new List<Component>();
-            GameObject root = CopyTree(source, map, pairs);
+            GameObject root = CopyTree(original, map, pairs);
             foreach (Component src in pairs)
             {
                 Component dst = (Component)map[src];
@@ -104,12 +82,11 @@ namespace UnityEngine
                 Behaviour b = src as Behaviour;
                 if (b != null) ((Behaviour)dst).enabledSelf = b.enabledSelf;
             }
-            root.name = source.name + "(Clone)";
-            if (parent != null) root.transform.Link(parent);
-            if (position.HasValue) root.transform.position = position.Value;
-            if (rotation.HasValue) root.transform.rotation = rotation.Value;
+            root.name = original.name + "(Clone)";
+            root.transform.position = position;
+            root.transform.rotation = rotation;
             Engine.Refresh(root);
-            return (T)map[original];
+            return root;
         }
 
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, List<Component> pairs)

@@ -33,20 +33,20 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
-        public Transform parent { get { return parentT; } set { SetParent(value); } }
-
-        public void SetParent(Transform p, bool worldPositionStays = true)
+        // Setting the parent keeps the world position, rotation and scale.
+        public Transform parent
         {
-            Vector3 pos = position, scale = lossyScale;
-            Quaternion rot = rotation;
-            Link(p);
-            if (worldPositionStays)
+            get { return parentT; }
+            set
             {
+                Vector3 pos = position, scale = lossyScale;
+                Quaternion rot = rotation;
+                Link(value);
                 position = pos; rotation = rot;
-                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                Vector3 ps = value == null ? Vector3.one : value.lossyScale;
                 ls = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
+                Engine.Refresh(gameObject);
             }
-            Engine.Refresh(gameObject);
         }
 
         // Changes the parent links only (local values kept, no messages).
