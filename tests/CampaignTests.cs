@@ -275,6 +275,96 @@ public class CampaignTests
         Host.NoErrors();
     }
 
+    // The ship control: the settings chosen on home steer the ship; a lifted finger slows time and shows the bomb.
+    [Fact]
+    public void ShipFollowsTheFingerAndLiftingItShowsTheBombInSlowMotion()
+    {
+        Host.Begin();
+        Host.Managers();
+        PlayerPrefs.SetInt(D("IQoKRw0="), 1);
+        new GameObject("Items").AddComponent<ItemManager>();
+        Host.Frames(1);
+        GameObject home = new GameObject("Settings");
+        home.AddComponent<TextMesh>();
+        home.AddComponent<UpdateTextValue>();
+        GameObject paused = Child(home, "paused", false);
+        foreach (M m in new[] { M.Control, M.PositionDrag })
+            Button(home, m, home);
+        Button(home, M.Pause, paused);
+        Button(home, M.Resume, paused);
+        Click(home, M.Control);
+        Click(home, M.PositionDrag);
+        ItemManager.activeBoom = true;
+        Scene(1, 2);
+        GameObject cam = new GameObject("Camera");
+        cam.tag = D("Lg4EQCAJBAYZBA==");
+        cam.AddComponent<Camera>();
+        cam.AddComponent<CameraFollow>();
+        ItemInGamePlay items = Child(ship, "items", false).AddComponent<ItemInGamePlay>();
+        items.objBoom = Child(items.gameObject, "boom", false);
+        items.objInvisiable = Child(items.gameObject, "shield", false);
+        items.objShied = Child(items.gameObject, "shieldOn", false);
+        items.source = items.gameObject.AddComponent<AudioSource>();
+        items.gameObject.SetActive(true);
+        Engine.Run(4);
+        Assert.Single(Object.FindObjectsOfType<Enemy>());
+
+        // Drag control, finger below: the ship sits above the finger, inside the play area.
+        Engine.PressPointer(360, 640);
+        Host.Frames(1);
+        Assert.Equal(new Vector3(0, 1, 0), ship.transform.position);
+        Engine.MovePointer(720, 0);
+        Host.Frames(1);
+        Assert.Equal(new Vector3(2.1f, -4, 0), ship.transform.position);
+
+        // Lifted: slow motion and the armed bomb; touched again: full speed, no button.
+        Engine.ReleasePointer();
+        Host.Frames(1);
+        Assert.Equal(0.1f, Time.timeScale);
+        Assert.True(items.objBoom.activeSelf);
+        Engine.PressPointer(360, 640);
+        Host.Frames(1);
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(items.objBoom.activeSelf);
+        Engine.ReleasePointer();
+        Host.Frames(1);
+        items.BoomClick();
+        Engine.Run(15, 0.5f);
+        Assert.Empty(Object.FindObjectsOfType<Enemy>());
+        Assert.Equal(0.1f, Time.timeScale);
+
+        // Drag control, finger above; then touch control, where the ship follows the finger's movement.
+        Click(home, M.PositionDrag);
+        Engine.PressPointer(360, 640);
+        Host.Frames(1);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(new Vector3(0, -1, 0), ship.transform.position);
+        Click(home, M.Control);
+        Engine.MovePointer(450, 800);
+        Host.Frames(1);
+        Assert.Equal(new Vector3(0.703125f, 0.25f, 0), ship.transform.position);
+
+        // Paused, and after the win, a finger changes nothing.
+        Engine.ReleasePointer();
+        Click(home, M.Pause);
+        Engine.PressPointer(0, 0);
+        Host.Frames(1);
+        Engine.ReleasePointer();
+        Host.Frames(1);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(new Vector3(0.703125f, 0.25f, 0), ship.transform.position);
+        Click(home, M.Resume);
+        Engine.Run(4);
+        Shoot();
+        Engine.Run(6);
+        Assert.Equal(GameManager.State.Win, GameManager.state);
+        Engine.PressPointer(0, 0);
+        Engine.Run(1);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(new Vector3(0.703125f, 0.25f, 0), ship.transform.position);
+        Host.NoErrors();
+    }
+
     static void Win(int level)
     {
         Scene(level, 1);

@@ -16,7 +16,11 @@ namespace UnityEngine
 
     public static class Input
     {
+        public static Vector3 mousePosition { get { return Engine.pointer; } }
         public static bool GetKeyUp(KeyCode key) { return Engine.keysUp.Contains(key); }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.pointerDown; }
+        public static bool GetMouseButton(int button) { return button == 0 && Engine.pointerHeld; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && Engine.pointerUp; }
     }
 
     public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, LinuxPlayer = 13 }

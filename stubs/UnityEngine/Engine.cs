@@ -20,6 +20,11 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
         internal static System.Random random = new System.Random(1);
         internal static int frame;
+        internal static Vector3 pointer;
+        internal static bool pointerHeld, pointerDown, pointerUp;
+        // The screen in pixels, portrait 9:16 as the game's camera.
+        internal const float screenWidth = 720, screenHeight = 1280;
+        static bool? pointerNext;
         static readonly List<GameObject> destroys = new List<GameObject>();
         static readonly HashSet<KeyCode> keysReleased = new HashSet<KeyCode>();
         static List<Action> nextFrame = new List<Action>();
@@ -44,6 +49,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); assets.Clear();
             destroys.Clear(); nextFrame.Clear(); keysUp.Clear(); keysReleased.Clear();
             pendingScene = null; pendingOp = null; frame = 0;
+            pointer = Vector3.zero; pointerHeld = pointerDown = pointerUp = false; pointerNext = null;
             Time.time = Time.deltaTime = 0; Time.timeScale = 1;
             PlayerPrefs.prefs.Clear();
             random = new System.Random(1);
@@ -58,6 +64,8 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = seconds * Time.timeScale; Time.time += Time.deltaTime;
             keysUp.Clear(); keysUp.UnionWith(keysReleased); keysReleased.Clear();
+            pointerDown = pointerNext == true && !pointerHeld; pointerUp = pointerNext == false && pointerHeld;
+            pointerHeld = pointerNext ?? pointerHeld; pointerNext = null;
             List<Action> actions = nextFrame; nextFrame = new List<Action>();
             foreach (Action a in actions) Guard(a);
             for (int i = 0; i < behaviours.Count; i++)
@@ -119,6 +127,11 @@ namespace UnityEngine
         }
 
         public static void ReleaseKey(KeyCode key) { keysReleased.Add(key); }
+
+        // The finger (mouse button 0) at a screen point in pixels; like a key, it counts from the next frame.
+        public static void PressPointer(float x, float y) { pointer = new Vector3(x, y, 0); pointerNext = true; }
+        public static void MovePointer(float x, float y) { pointer = new Vector3(x, y, 0); }
+        public static void ReleasePointer() { pointerNext = false; }
 
         internal static void NextFrame(Action action) { nextFrame.Add(action); }
 

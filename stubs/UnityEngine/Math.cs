@@ -109,6 +109,7 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+        public static float Clamp(float value, float min, float max) { return Math.Max(min, Math.Min(max, value)); }
         public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
         public static float DeltaAngle(float current, float target)
         {

@@ -46,6 +46,13 @@ namespace UnityEngine
     {
         public float aspect = 16f / 9f;
 
+        // Orthographic, 5 world units from the centre to the top, over the host's screen.
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            Vector3 c = transform.position;
+            return new Vector3(c.x + (p.x / Engine.screenWidth * 2 - 1) * 5 * aspect, c.y + (p.y / Engine.screenHeight * 2 - 1) * 5, c.z + p.z);
+        }
+
         // The first active and enabled camera.
         public static Camera main
         {
