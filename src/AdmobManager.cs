@@ -88,7 +88,8 @@ public class AdmobManager : Singleton<AdmobManager>
         else if (this.admobConfig.showType == 1)
         {
             // Starts a repeating invoke, first after interTimeShow seconds and then every
-            // interTimeShow seconds.
+            // interTimeShow seconds; the one running before is cancelled, so one repeat runs.
+            this.CancelInvoke();
             this.InvokeRepeating(EncryptManager.decode("KgEZSxE7AQwc"), this.admobConfig.interTimeShow,
                 this.admobConfig.interTimeShow);
         }

@@ -20,6 +20,8 @@ public class GameManager : Singleton<GameManager>
 
     private State lastState;
     private bool multiEnd;
+    // Gold this run's game overs have paid already: a revive goes on with the same score.
+    private int goldPaid;
 
     public override void Awake()
     {
@@ -56,6 +58,18 @@ public class GameManager : Singleton<GameManager>
             AchivermentManager.timesPlayEndless++;
             Singleton<AchivermentManager>.Instance.UpdateData();
         }
+        // Outside versus the loadout's life item gives one life more, with its icon, and is spent.
+        if (!multiPlayer && ItemManager.life)
+        {
+            ItemManager.life = false;
+            LifeManager lm = Singleton<LifeManager>.Instance;
+            GameObject[] icons = { lm.life1, lm.life2, lm.life3 };
+            if (lm.life < icons.Length)
+            {
+                icons[lm.life].SetActive(true);
+            }
+            lm.life++;
+        }
     }
 
     void Update()
@@ -90,7 +104,8 @@ public class GameManager : Singleton<GameManager>
         {
             if (endless)
             {
-                goldMake = Singleton<Score>.Instance.score / 10;
+                goldMake = Singleton<Score>.Instance.score / 10 - goldPaid;
+                goldPaid += goldMake;
                 Singleton<GoldInapp>.Instance.UpdateGold(goldMake);
                 DailyTaskManager.UpdateData(0, goldMake, 0, 0);
                 int waves = SingletonGame<LevelManager>.Instance.GetWave() - 1;
@@ -124,6 +139,13 @@ public class GameManager : Singleton<GameManager>
         if (ItemManager.statusFirstGame)
         {
             AchivermentManager.levelPassCampaignMode = levelScene;
+        }
+        // Passing a level that is a multiple of 4 unlocks its boss, as ItemManager.UpdateValueBoss rounds.
+        if (levelScene % 4 == 0 && levelScene > PlayerPrefs.GetInt("LevelBoss", 0))
+        {
+            PlayerPrefs.SetInt("LevelBoss", levelScene);
+            PlayerPrefs.SetInt("LevelBossSee", levelScene);
+            ItemManager.lvBoss = ItemManager.lvBossSee = levelScene;
         }
         AchivermentManager.timesVictoryCampaign++;
         Singleton<AchivermentManager>.Instance.UpdateData();

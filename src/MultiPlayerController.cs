@@ -125,14 +125,14 @@ public class MultiPlayerController : SingletonPhoton<MultiPlayerController> {
 			return;
 		}
 
-		// LevelManager reads arr[0..3] as wave numbers, arr[4..8] as level offsets and
-		// arr[9 + boss / 10] as the boss variant; 20 entries cover bosses up to 109.
+		// LevelManager reads arr[0..3] as wave numbers, arr[4..8] as level offsets 1..4 (tier k plays
+		// levels 4k+1 to 4k+4) and arr[9 + boss / 10] as the boss variant; 20 entries cover bosses up to 109.
 		dataWave = new int[20];
 		for (int k = 0; k < dataWave.Length; k++) {
 			if (k < 4) {
 				dataWave[k] = Random.Range (1, 6);
 			} else if (k < 9) {
-				dataWave[k] = Random.Range (0, 4);
+				dataWave[k] = Random.Range (1, 5);
 			} else {
 				dataWave[k] = Random.Range (1, 4);
 			}

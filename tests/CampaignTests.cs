@@ -392,7 +392,9 @@ public class CampaignTests
         Host.Begin();
         Host.Managers().GetComponent<AdmobManager>().admobConfig.interShow = true;
         string home = D("KwAASw=="), levels = D("IAcCXQYkDBUOCQ==");
+        PlayerPrefs.SetInt("LevelBoss", 8);
         Win(4);
+        Assert.Equal(8, PlayerPrefs.GetInt("LevelBoss"));
         Click(win, M.DoubleGold);
         Assert.Equal(30, PlayerPrefs.GetInt("Gold"));
         Click(win, M.HomeVictory);
@@ -419,8 +421,9 @@ public class CampaignTests
         Click(GameObject.Find("Restart"), M.StartGame);
         Assert.Equal(D("LwAMSgoGDg=="), SceneManager.GetActiveScene().name);
 
-        // After the last level, next goes home without an ad.
+        // After the last level, next goes home without an ad; its boss is unlocked.
         Win(60);
+        Assert.Equal(new[] { 60, 60, 60, 60 }, new[] { PlayerPrefs.GetInt("LevelBoss"), PlayerPrefs.GetInt("LevelBossSee"), ItemManager.lvBoss, ItemManager.lvBossSee });
         Click(win, M.NextLevel);
         Assert.Equal(60, GameManager.levelScene);
         Assert.Equal(home, SceneManager.GetActiveScene().name);
@@ -429,7 +432,7 @@ public class CampaignTests
     }
 
     [Fact]
-    public void ReviveComesOncePerLevelByGoldVideoOrAd()
+    public void ReviveComesOncePerLevelAndTheLifeItemGivesOneMore()
     {
         Host.Begin();
         Host.Managers();
@@ -464,6 +467,20 @@ public class CampaignTests
         AdsManager.Instance.fill = true;
         Revive(M.Relife);
         Assert.Equal(1, AdsManager.Instance.videosShown);
+        Hit(1);
+        Click(lose, M.Home);
+
+        // The loadout's life item: one life more than the scene gives, with its icon, spent on this play.
+        ItemManager.life = true;
+        Scene(3, 1);
+        LifeManager lives = Object.FindObjectOfType<LifeManager>();
+        lives.life = 2;
+        lives.life3.SetActive(false);
+        Host.Frames(1);
+        Assert.True(lives.life3.activeSelf);
+        Assert.False(ItemManager.life);
+        Hit(2);
+        Assert.Equal(GameManager.State.Playing, GameManager.state);
         Host.NoErrors();
     }
 }

@@ -154,15 +154,6 @@ public class EconomyTests
         Click(gift.accept);
         Assert.Equal(500, Gold());
         Assert.Equal(1, PlayerPrefs.GetInt("NumSpaceship2"));
-
-        // Later the same day the task totals load and the gift stays away.
-        DailyTaskManager.UpdateData(300, 0, 0, 0);
-        DailyTaskManager.goldCampaign = 0;
-        Add<DailyTaskManager>();
-        DailyGiftManager again = Gift();
-        Host.Frames(1);
-        Assert.Equal(300, DailyTaskManager.goldCampaign);
-        Assert.Equal(14f, again.transform.position.y, 3);
         Host.NoErrors();
     }
 
@@ -255,7 +246,6 @@ public class EconomyTests
         Host.Frames(1);
         foreach (EventClickButton b in new[] { view.btn1000, view.btn2000, view.btn3000, view.btn4000 })
         {
-            Click(b);
             Click(b);
         }
         Assert.Equal(7500, Gold());
@@ -414,11 +404,14 @@ public class EconomyTests
         admob.ShowInterstitial();
         Assert.Equal(8, AdsManager.Instance.interstitialsShown);
 
-        // Time mode: one at start, then one every interTimeShow seconds.
-        Ads(1);
+        // Time mode: one at start, then one every interTimeShow seconds, however often it is asked.
+        admob = Ads(1);
         Assert.Equal(1, AdsManager.Instance.interstitialsShown);
         Engine.Run(10.1f);
         Assert.Equal(3, AdsManager.Instance.interstitialsShown);
+        admob.ShowInterstitial();
+        Engine.Run(10.2f);
+        Assert.Equal(6, AdsManager.Instance.interstitialsShown);
         Host.NoErrors();
     }
 

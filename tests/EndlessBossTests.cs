@@ -225,6 +225,18 @@ public class EndlessBossTests
         Assert.Equal("1", result.obHighWave.GetComponent<RollNumber>().mesh.text);
         Assert.True(result.ui.activeSelf);
 
+        // Revived, the run goes on with its score: the next game over pays only the gold not paid yet.
+        Add<ButtonController>().methodName = ButtonController.Method.ResumeAds;
+        Object.FindObjectOfType<ButtonController>().SendMessage("OnMouseUpAsButton");
+        Enemy enemy = Object.FindObjectOfType<Enemy>();
+        Shoot(enemy);
+        Shoot(enemy);
+        int score = Singleton<Score>.Instance.score;
+        Hit(player);
+        Engine.Run(4.5f);
+        Assert.Equal(score / 10, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(score / 10, PlayerPrefs.GetInt("DTEndless"));
+
         // The endless chooser, offline: gated at level 4; a revived run (flag 1) may be resumed.
         MultiChoseLevel chooser = Add<MultiChoseLevel>("", false);
         chooser.btnOffline = Add<EventClickButton>();

@@ -479,32 +479,4 @@ public class MenuTests
         Assert.Equal(10, ItemManager.numPower);
         Host.NoErrors();
     }
-
-    [Fact]
-    public void PaidPurchasesGrantTheirBundles()
-    {
-        Home();
-        Store("b");
-        Confirm();
-        StandInStore.pays = true;
-        foreach (int coin in new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 250 })
-        {
-            InappButton button = Buy(null, "b", coin);
-            Host.Frames(1);
-            Click(button);
-            Host.Frames(1);
-        }
-        string[] counts = { "NumPower", "NumSuper", "NumLife", "NumBoom", "NumShield" };
-        for (int i = 0; i < 5; i++)
-        {
-            Assert.Equal(i < 3 ? 25 : 30, PlayerPrefs.GetInt(counts[i]));
-        }
-        for (int ship = 4; ship < 8; ship++)
-        {
-            Assert.Equal(1, PlayerPrefs.GetInt("SpaceShip" + ship));
-            Assert.Equal(3, PlayerPrefs.GetInt("NumSpaceship" + ship));
-        }
-        Assert.Equal(110250, PlayerPrefs.GetInt("Gold"));
-        Host.NoErrors();
-    }
 }

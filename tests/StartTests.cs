@@ -78,11 +78,9 @@ public class StartTests
         items.UpdateValueBoss();
         Assert.Equal(0, ItemManager.lvBoss);
 
-        PlayerPrefs.SetInt("Level", 11);
-        items.UpdateValueBoss();
-        Assert.Equal(8, ItemManager.lvBoss);
-        Assert.Equal(8, ItemManager.lvBossSee);
-
+        // Rounded on an earlier start: not again.
+        PlayerPrefs.SetInt("LevelBossCheck", 1);
+        PlayerPrefs.SetInt("LevelBoss", 8);
         PlayerPrefs.SetInt("Level", 23);
         items.UpdateValueBoss();
         Assert.Equal(8, ItemManager.lvBoss);

@@ -185,6 +185,7 @@ public class VersusTests
     public void OnlineMatchSharesWavesAndPaysTheWinner()
     {
         int[] data = Match(true);
+        Assert.All(data.Skip(4).Take(5), offset => Assert.InRange(offset, 1, 4));
         Assert.Equal(new[] { "EndLessChose", "FindMatchMulti", "LoadingEndLessMulti", "MultiPlayerGame" }, scenes.Skip(1));
         Assert.Equal(new[] { "Commander", "30000", "50%" }, new[] { profile.nameLocal.text, profile.cp.text, profile.wlPercent.text });
         Assert.NotNull(profile.avata.sprite);

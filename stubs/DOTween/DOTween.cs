@@ -1,4 +1,4 @@
-// Stand-in for the DOTween tween library: tweens advanced each frame on scaled time (plain C#, no engine).
+// Stand-in for the DOTween tween library: tweens advanced each frame on scaled time (built on the engine stand-in).
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the Uni Bullet Hell plug-in: UbhSpaceship and its Transform extension (plain C#, no engine).
+// Stand-in for the Uni Bullet Hell plug-in: UbhSpaceship and its Transform extension (built on the engine stand-in).
 using UnityEngine;
 
 public class UbhSpaceship : MonoBehaviour

@@ -1,4 +1,4 @@
-// Stand-in for the PoolManager pooling plug-in: the pools by name (plain C#, no engine).
+// Stand-in for the PoolManager pooling plug-in: the pools by name (built on the engine stand-in).
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the PoolManager pooling plug-in: SpawnPool, a pool of prefab instances (plain C#, no engine).
+// Stand-in for the PoolManager pooling plug-in: SpawnPool, a pool of prefab instances (built on the engine stand-in).
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
