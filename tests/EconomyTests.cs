@@ -456,7 +456,7 @@ public class EconomyTests
         Assert.Equal(string.Empty, gps.usernamePVP);
         StandInSocial.refuses = false;
         Host.Frames(1);
-        Assert.Equal("Player", gps.usernamePVP);
+        Assert.Equal("StandInUser", gps.usernamePVP);
         Assert.Equal(0, StandInSocial.leaderboardUIOpened);
         Host.NoErrors();
     }

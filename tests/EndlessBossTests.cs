@@ -95,7 +95,7 @@ public class EndlessBossTests
         bullet.GetComponent<BulletController>().imageBull = new Sprite[7];
         bullet.GetComponent<BulletController>().coll = new[] { bullet.GetComponent<Collider2D>() };
 
-        PlayerController player = Add<PlayerController>("Player");
+        PlayerController player = Add<PlayerController>("Ship");
         player.tag = D("MwMMVwYa");
         player.transform.position = new Vector3(0, -4, 0);
         LifeManager life = Add<LifeManager>();

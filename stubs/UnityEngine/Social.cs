@@ -115,7 +115,7 @@ namespace UnityEngine.SocialPlatforms
 
         static void Clear()
         {
-            userName = "Player";
+            userName = "StandInUser";
             refuses = false;
             scores = new List<(string, long)>();
             achievements = new Dictionary<string, Achievement>();
