@@ -22,11 +22,11 @@ public class AdmobManager : Singleton<AdmobManager>
         // Keeps the ad manager alive across scene loads.
         DontDestroyOnLoad(this.gameObject);
 
-        //delete other
+        //delete other: the newcomer, so the one kept across scene loads stays
         AdmobManager[] objs = FindObjectsOfType<AdmobManager>();
         if (objs.Length > 1)
         {
-            Destroy(objs[1].gameObject);
+            Destroy(this.gameObject);
         }
     }
 

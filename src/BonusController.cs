@@ -44,13 +44,13 @@ public class BonusController : MonoBehaviour
         {
             totalShip++;
         }
-        // At max power or in a boss campaign the bands cover up to 100, e.g. 4 ships → 33/66/99,
+        // At max power or in a boss campaign the bands cover up to 100, e.g. 4 ships → 33/66/100,
         // so values 0–99 land on a ship type.
         if (GameManager.Instance.bossCampaign|| max)
         {
             for (int i = 1; i < totalShip; i++)
             {
-                if (random <= (100 / (totalShip - 1) * i))
+                if (random <= (100 * i / (totalShip - 1)))
                 { 
                     return i;
                 }

@@ -301,6 +301,7 @@ public class ButtonController : MonoBehaviour
         ItemManager.powerUp = false;
         ItemManager.superPower = false;
         AudioListener.volume = 1f;
+        Time.timeScale = 1;
         Singleton<AdmobManager>.Instance.ShowInterstitial();
         SceneManager.LoadScene(EncryptManager.decode("KwAASw=="));
     }

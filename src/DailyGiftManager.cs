@@ -13,6 +13,8 @@ public class DailyGiftManager : MonoBehaviour
     public static bool checkDaily;
     bool showDaily;
     public static int dayReturn;
+    int cout;
+    int activeDay;
     /// <summary>
     /// Indexed by dayReturn, so it needs exactly seven entries; days 3 and 6 pay items only.
     /// </summary>
@@ -34,7 +36,7 @@ public class DailyGiftManager : MonoBehaviour
         else
         {
             dayReturn = PlayerPrefs.GetInt("DayReturn", 0);
-            int cout = PlayerPrefs.GetInt("AllDayReturn", 0);
+            cout = PlayerPrefs.GetInt("AllDayReturn", 0);
             // An earlier year or a day already seen ends Start here, so the panel is not shown or
             // slid in.
             if (System.DateTime.Now.Year < PlayerPrefs.GetInt("Year"))
@@ -68,9 +70,9 @@ public class DailyGiftManager : MonoBehaviour
             int item = UnityEngine.Random.Range(0, 9);
 
             PlayerPrefs.SetInt("ItemSale", item);
-            PlayerPrefs.SetInt("DayReturn", dayReturn);
-            PlayerPrefs.SetInt("ActiveDay", PlayerPrefs.GetInt("ActiveDay", 0) + 1);
-            PlayerPrefs.SetInt("AllDayReturn", cout);
+            // The advanced day is stored when the gift is accepted, so a launch that closes
+            // without accepting leaves the cycle where it was.
+            activeDay = PlayerPrefs.GetInt("ActiveDay", 0) + 1;
         }
 
         // Days already claimed show the taken image; today's slot pulses.
@@ -104,6 +106,9 @@ public class DailyGiftManager : MonoBehaviour
         // Saving today is what stops the panel from reappearing until the next day.
         PlayerPrefs.SetInt("Day", System.DateTime.Now.DayOfYear);
         PlayerPrefs.SetInt("Year", System.DateTime.Now.Year);
+        PlayerPrefs.SetInt("DayReturn", dayReturn);
+        PlayerPrefs.SetInt("ActiveDay", activeDay);
+        PlayerPrefs.SetInt("AllDayReturn", cout);
         Singleton<GoldInapp>.Instance.UpdateGold(goldGift[dayReturn]);
         switch (dayReturn)
         {

@@ -30,16 +30,20 @@ public class DailyTaskManager : MonoBehaviour
 
     void StartCheck()
     {
-        if (System.DateTime.Now.Year < PlayerPrefs.GetInt("Year"))
+        // The day of the last reset, kept apart from the gift's "Day", which only an accepted gift
+        // moves on; until a first reset it is the gift's day.
+        int day = PlayerPrefs.GetInt("TaskDay", PlayerPrefs.GetInt("Day"));
+        int year = PlayerPrefs.GetInt("TaskYear", PlayerPrefs.GetInt("Year"));
+        if (System.DateTime.Now.Year < year)
         {
             return;
         }
-        else if (System.DateTime.Now.Year > PlayerPrefs.GetInt("Year") || System.DateTime.Now.DayOfYear > PlayerPrefs.GetInt("Day"))
+        else if (System.DateTime.Now.Year > year || System.DateTime.Now.DayOfYear > day)
         {
             StartNew();
         }
         // Loads saved progress only when the stored day is today.
-        if (System.DateTime.Now.DayOfYear == PlayerPrefs.GetInt("Day"))
+        if (System.DateTime.Now.DayOfYear == day)
         {
             UpdateValue();
         }
@@ -58,6 +62,8 @@ public class DailyTaskManager : MonoBehaviour
         PlayerPrefs.SetInt("ClickThree", 0);
         PlayerPrefs.SetInt("ClickFour", 0);
         PlayerPrefs.SetInt("CoutMake", 0);
+        PlayerPrefs.SetInt("TaskDay", System.DateTime.Now.DayOfYear);
+        PlayerPrefs.SetInt("TaskYear", System.DateTime.Now.Year);
     }
 
     public static void UpdateValue()

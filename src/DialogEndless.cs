@@ -46,7 +46,7 @@ public class DialogEndless : MonoBehaviour
         obScore.SetActive(false);
         obTime.SetActive(false);
         obWave.SetActive(false);
-        
+        obHighWave.SetActive(false);
         ui.SetActive(false);
     }
 

@@ -58,9 +58,9 @@ public class DialogItemManager : MonoBehaviour {
         spaceShip.ChangeImage(0);
         spaceShip.transform.parent.gameObject.GetComponent<ImageChange>().ChangeImage(0);
         // Returns the chosen ship to its stored count. startShip is 1-based for ships 2..7, so key
-        // = startShip + 1; with startShip 0 this adds one to "NumSpaceship1" even when no ship was
-        // picked.
-        PlayerPrefs.SetInt("NumSpaceship" + (ItemManager.startShip + 1), PlayerPrefs.GetInt("NumSpaceship" + (ItemManager.startShip + 1), 0) + 1);
+        // = startShip + 1; with startShip 0 no ship was picked and nothing is given back.
+        if (ItemManager.startShip != 0)
+            PlayerPrefs.SetInt("NumSpaceship" + (ItemManager.startShip + 1), PlayerPrefs.GetInt("NumSpaceship" + (ItemManager.startShip + 1), 0) + 1);
 
         ItemManager.startShip = 0;
 

@@ -26,14 +26,14 @@ public class DialogSaleItem: Singleton<DialogSaleItem> {
     public void Hide()
     {
         this.transform.position = savePosition;
+        pack[shown].SetActive(false);
     }
 
     public void Show(int item)
     {
         this.transform.DOMoveY(0, 0.3f).SetEase(Ease.OutQuad);
 
-        // item must be a valid index into pack. Packs turned on here are never turned off in this
-        // class.
+        // item must be a valid index into pack. Hide turns the shown pack off again.
         pack[item].SetActive(true);
         shown = item;
     }

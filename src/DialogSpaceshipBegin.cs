@@ -25,8 +25,9 @@ public class DialogSpaceshipBegin : Singleton<DialogSpaceshipBegin> {
         spaceShip[5].OnClickButton += HandlerClickSpaceship7;
 
         // Opening returns the previously chosen ship to its stored count before clearing the
-        // choice. With no choice (0) this adds one to "NumSpaceship1".
-        PlayerPrefs.SetInt("NumSpaceship" + (ItemManager.startShip + 1), PlayerPrefs.GetInt("NumSpaceship" + (ItemManager.startShip + 1)) + 1);
+        // choice. With no choice (0) nothing is given back.
+        if (ItemManager.startShip != 0)
+            PlayerPrefs.SetInt("NumSpaceship" + (ItemManager.startShip + 1), PlayerPrefs.GetInt("NumSpaceship" + (ItemManager.startShip + 1)) + 1);
         ItemManager.startShip = 0;
         showUi.ChangeImage(0);
         showUi.transform.parent.gameObject.GetComponent<ImageChange>().ChangeImage(0);

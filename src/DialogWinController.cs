@@ -27,19 +27,20 @@ public class DialogWinController: MonoBehaviour
     private void OnEnable()
     {
         // A zero bonus stays zero. Otherwise each bonus time unit takes 15 points off; for example
-        // timebonus 200 gives 10000 - 3000 = 7000. The subtraction is done on the field, so
-        // enabling the screen again lowers it again.
+        // timebonus 200 gives 10000 - 3000 = 7000. The field keeps the full bonus for the next
+        // opening.
+        int bonus = bonusScore;
         if (bonusScore != 0)
         {
-            bonusScore -= time.timebonus * pointPerTime;
+            bonus -= time.timebonus * pointPerTime;
         }
-        totalScore = score.score + bonusScore;
+        totalScore = score.score + bonus;
 
         obScore.GetComponent<RollNumber>().end = score.score;
         obScore.GetComponent<RollNumber>().SetRoll();
         obTime.GetComponent<RollNumber>().end = time.timebonus;
         obTime.GetComponent<RollNumber>().SetRoll();
-        obBonusScore.GetComponent<RollNumber>().end = bonusScore;
+        obBonusScore.GetComponent<RollNumber>().end = bonus;
         obBonusScore.GetComponent<RollNumber>().SetRoll();
         obTotalScore.GetComponent<RollNumber>().end = totalScore;
         obTotalScore.GetComponent<RollNumber>().SetRoll();

@@ -31,6 +31,7 @@ public class Enemy : MonoBehaviour
 
     float randomTimeShot;
     bool isCleared;
+    bool isDead;
    
     void Start()
     {
@@ -118,11 +119,10 @@ public class Enemy : MonoBehaviour
             this.randomTimeShot = random1;
         }
         
-        // Compares against the argument, not the stored random offset, and only the local timeLoop
-        // is changed, so the field assigned above keeps its original value.
-        if (timeLoop+randomTimeShot<2 && randomTimeShot != 0)
+        // Keeps the fire period (timeLoop plus the stored random offset) at 2 seconds or more.
+        if (timeLoop+this.randomTimeShot<2 && randomTimeShot != 0)
         {
-            timeLoop = 2 - randomTimeShot;
+            this.timeLoop = 2 - this.randomTimeShot;
         }
     }
 
@@ -184,8 +184,11 @@ public class Enemy : MonoBehaviour
             TakeDmg();
         }
         
-        if (hp <= 0)
+        // isDead keeps a second hit before the deferred destroy from running the death sequence
+        // again.
+        if (hp <= 0 && !isDead)
         {
+            isDead = true;
             // Points are awarded only outside boss campaign and multiplayer.
             if (!Singleton<GameManager>.Instance.bossCampaign && !Singleton<GameManager>.Instance.multiPlayer)
             {
@@ -264,8 +267,9 @@ public class Enemy : MonoBehaviour
                 TakeDmg();
             }
 
-            if (hp <= 0)
+            if (hp <= 0 && !isDead)
             {
+                isDead = true;
                 if (!Singleton<GameManager>.Instance.bossCampaign && !Singleton<GameManager>.Instance.multiPlayer)
                 {
                     GameObject.FindGameObjectWithTag(EncryptManager.decode("MAwCXAY=")).GetComponent<Score>().AddPoint(pointForDie);
@@ -322,11 +326,12 @@ public class Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Reset on disable so a pooled enemy can decrement the live count again on its next death.
+    /// Reset on disable so a pooled enemy can decrement the live count and die again on its next use.
     /// </summary>
     private void OnDisable()
     {
         isCleared = false;
+        isDead = false;
     }
 
     void Des()

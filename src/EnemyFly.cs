@@ -55,6 +55,7 @@ public class EnemyFly : MonoBehaviour
         this.flyEndless = flyEndless;
         delayFlyEndless = timedelayFlyEndless;
         startCheckStun = false;
+        checkStun = false;
         // Paths must have at least one point; the enemy snaps to the first one before moving.
         transform.position = paths[0];
         Move();
@@ -132,12 +133,19 @@ public class EnemyFly : MonoBehaviour
 
     void Jump()
     {
+        // One jump at a time: a hit or a scheduled jump waits until EndMoveLocal re-arms them.
+        CancelInvoke("Jump");
+        checkHit = false;
         // Saves the start position so EndJump can return the enemy there.
         localPos = transform.localPosition;
         var character = GameObject.FindGameObjectWithTag(EncryptManager.decode("MwMMVwYa"));
         if (character != null)
         {
             transform.DOJump(character.transform.position, transform.position.y + 1, 1,  durationHit).SetEase(Ease.OutSine).OnComplete(EndJump);
+        }
+        else
+        {
+            EndMoveLocal();
         }
     }
 

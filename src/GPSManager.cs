@@ -39,9 +39,8 @@ public class GPSManager : SingletonGame<GPSManager>
             }
             else
             {
-                // On failure this retries with no delay or limit and drops the caller's callback,
-                // so a callback passed in runs only if the first attempt succeeds.
-                Authenticate(null);
+                // On failure sign-in is not tried again here and the caller's callback is dropped;
+                // the next leaderboard request tries again.
             }
         });
     }

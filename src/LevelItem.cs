@@ -66,8 +66,9 @@ public class LevelItem : MonoBehaviour
         {
             return;
         }
-        // CompleteAll finishes any running tweens, including an earlier move, before the new move
-        // starts.
+        // An earlier move is killed, so its callback does not open its level; CompleteAll then
+        // finishes any other running tweens before the new move starts.
+        obMove.transform.DOKill();
         DG.Tweening.DOTween.CompleteAll();
         Vector3 v = obMove.transform.position;
         v.x = transform.position.x;

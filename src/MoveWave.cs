@@ -37,7 +37,8 @@ public class MoveWave : MonoBehaviour {
 		}
 
 		if (moveY) {
-			transform.DOLocalMoveY (min, speed).OnComplete (StartMove).SetEase(Ease.Linear);
+			// With moveX set too, only the X tween goes on to StartMove.
+			transform.DOLocalMoveY (min, speed).OnComplete (moveX ? null : StartMove).SetEase(Ease.Linear);
 		}
 	}
 

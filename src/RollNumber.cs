@@ -25,11 +25,11 @@ public class RollNumber : MonoBehaviour {
 		speed = end - begin;
 		tmp = begin;
 		if (hightScore) {
-			roll = false;
+			roll = true;
 			mesh.text = PlayerPrefs.GetInt (EncryptManager.decode("KwYKRjALBhEO") + GameManager.levelScene,0) + string.Empty;
 		}
 		if (highWave) {
-			roll = false;
+			roll = true;
 			mesh.text = PlayerPrefs.GetInt (EncryptManager.decode("KwYKRjQJHwY="),1) + string.Empty;
 		}
 	}
@@ -64,17 +64,19 @@ public class RollNumber : MonoBehaviour {
 		roll = false;
 		begin = start;
 		end = finish;
-		speed = end - begin;
+		speed = (end - begin) / time;
 		tmp = begin;
 		timeRoll = time;
 	}
 
 	public void UpdateHighScore(){
+		fadeCout = 5;
 		mesh.text = PlayerPrefs.GetInt (EncryptManager.decode("KwYKRjALBhEO") + GameManager.levelScene,0) + string.Empty;
 		Fade ();
 	}
 
 	public void UpdateHighWave(){
+		fadeCout = 5;
 		mesh.text = PlayerPrefs.GetInt (EncryptManager.decode("KwYKRjQJHwY="),1) + string.Empty;
 		Fade ();
 	}
@@ -85,8 +87,8 @@ public class RollNumber : MonoBehaviour {
 		Invoke (EncryptManager.decode("JQ4JS1E="), 0.15f);
 	}
 	void Fade2(){
-		// Each pass re-shows the children and plans another blink; after five passes it stops, and
-		// the counter is never reset.
+		// Each pass re-shows the children and plans another blink; after five passes it stops. Each
+		// update starts the count again.
 		fadeCout--;
 		for (int a = 0; a < transform.childCount; a++) {
 			transform.GetChild (a).gameObject.SetActive (true);

@@ -230,6 +230,11 @@ public class CampaignTests
         Host.Begin();
         Host.Managers();
         GameManager gm = Scene(8, 9);
+        PlayerPrefs.SetInt(D("KwYKRjALBhEO") + 8, 100);
+        RollNumber best = win.transform.GetChild(4).GetComponent<RollNumber>();
+        best.hightScore = true;
+        best.end = 5;
+        GameObject star = Child(best.gameObject);
         Engine.Run(4);
         Assert.Equal("1/9", title.GetComponent<tk2dTextMesh>().text);
         Assert.Single(Object.FindObjectsOfType<Enemy>());
@@ -266,12 +271,66 @@ public class CampaignTests
         Assert.True(ItemManager.statusFirstGame);
         Assert.True(gm.goldObj.activeSelf);
         int time = Singleton<TimeController>.Instance.timebonus;
-        Engine.Run(6);
+        Engine.Run(1.5f);
+        Assert.Equal("100", best.mesh.text);
+        Engine.Run(4.5f);
         Assert.Equal(time, Singleton<TimeController>.Instance.timebonus);
         int total = 1050 + 10000 - 15 * time;
         Assert.Equal(total, PlayerPrefs.GetInt(D("KwYKRjALBhEO") + 8));
         Assert.Equal(total + "", win.transform.GetChild(3).GetComponent<TextMesh>().text);
         Assert.True(win.transform.GetChild(5).gameObject.activeSelf);
+
+        // Shown again over a lower stored best: the same total, and the new best blinks, then stops.
+        PlayerPrefs.SetInt(D("KwYKRjALBhEO") + 8, 0);
+        win.SetActive(false);
+        win.SetActive(true);
+        Engine.Run(8);
+        Assert.Equal(total, PlayerPrefs.GetInt(D("KwYKRjALBhEO") + 8));
+        star.SetActive(false);
+        for (int i = 0; i < 10; i++)
+        {
+            Host.Frames(1);
+            Assert.False(star.activeSelf);
+        }
+        Host.NoErrors();
+    }
+
+    // An enemy as the spawner sets it up: its fire loop, its stun and its jumps at the ship.
+    [Fact]
+    public void EnemyFiresEveryTwoSecondsAtMostAndJumpsAndStunsOneAtATime()
+    {
+        Host.Begin();
+        GameObject prefab = Prefab<Enemy>(D("JgEIQxomDBQ="));
+        prefab.AddComponent<EnemyFly>();
+        Child(Child(prefab), "image").AddComponent<SpriteRenderer>().gameObject.AddComponent<ImageChange>().sprites = new Sprite[1];
+        Pool(prefab, Prefab<EBull>(D("IRoBQiYGDA4S")));
+        ship = new GameObject("Ship");
+        ship.tag = D("MwMMVwYa");
+        ship.transform.position = new Vector3(0, -4, 0);
+        Transform t = PoolUtils.Spawn(D("JgEIQxomDBQ="), new Vector3(0, 3, 0), Quaternion.identity);
+        Enemy enemy = t.GetComponent<Enemy>();
+        EnemyFly fly = t.GetComponent<EnemyFly>();
+        enemy.SetInfo(100, 0, 0, 0, 1, true, true, 1, 0, 0.5f);
+        enemy.StartNew(0);
+        Engine.Run(5.9f);
+        Assert.Equal(3, Object.FindObjectsOfType<EBull>().Length);
+
+        // Stunned, then reused: the next stun holds it still again.
+        Vector3[] path = { new Vector3(0, 3, 0), new Vector3(1, 3, 0) };
+        fly.StartFly(path, false, false, 1, true, 1, false, 0, false, 0, false, 0, 1, 5);
+        fly.Stun();
+        fly.StartFly(path, false, false, 1, true, 1, false, 0, false, 0, false, 0, 1, 5);
+        Engine.Run(0.5f);
+        fly.Stun();
+        Vector3 at = t.position;
+        Engine.Run(0.5f);
+        Assert.Equal(at, t.position);
+
+        // A hit jump runs past the time of the planned jump: one jump, then back to the path's end.
+        Engine.Run(2.5f);
+        enemy.TakeDamage(1);
+        Engine.Run(2.1f);
+        Assert.Equal(path[1], t.position);
         Host.NoErrors();
     }
 

@@ -102,6 +102,10 @@ public class EconomyTests
             sale.pack[i] = new GameObject();
             sale.pack[i].SetActive(false);
         }
+        // A launch closed without accepting leaves the cycle's day for the next launch.
+        DailyGiftManager closed = Gift();
+        Host.Frames(1);
+        UnityEngine.Object.Destroy(closed.gameObject);
         DailyGiftManager gift = Gift();
         Host.Frames(20);
         Assert.Equal(0f, gift.transform.position.y, 3);
@@ -151,6 +155,11 @@ public class EconomyTests
         Assert.Equal(0, DailyTaskManager.goldCampaign);
         Assert.Equal(0, PlayerPrefs.GetInt("DTCampaign"));
         Assert.Equal(0, PlayerPrefs.GetInt("ClickOne"));
+        // Gold earned before the gift is accepted survives a relaunch the same day.
+        DailyTaskManager.UpdateData(100, 0, 0, 0);
+        Add<DailyTaskManager>();
+        Host.Frames(1);
+        Assert.Equal(100, DailyTaskManager.goldCampaign);
         Click(gift.accept);
         Assert.Equal(500, Gold());
         Assert.Equal(1, PlayerPrefs.GetInt("NumSpaceship2"));
@@ -445,7 +454,8 @@ public class EconomyTests
         Assert.Contains("Got 1 achievement instances", Host.Log);
         Assert.Equal(1, StandInSocial.achievementsUIOpened);
 
-        // A refused sign-in is retried each frame; the board request is dropped.
+        // A refused sign-in is not retried on its own and drops the board request; the next request
+        // signs in and shows the board.
         Host.Begin();
         StandInSocial.refuses = true;
         gps = Host.Managers().GetComponent<GPSManager>();
@@ -453,11 +463,14 @@ public class EconomyTests
         Host.Frames(1);
         Click(board);
         Host.Frames(3);
-        Assert.Equal(string.Empty, gps.usernamePVP);
         StandInSocial.refuses = false;
+        Host.Frames(3);
+        Assert.Equal(string.Empty, gps.usernamePVP);
+        Assert.Equal(0, StandInSocial.leaderboardUIOpened);
+        Click(board);
         Host.Frames(1);
         Assert.Equal("StandInUser", gps.usernamePVP);
-        Assert.Equal(0, StandInSocial.leaderboardUIOpened);
+        Assert.Equal(1, StandInSocial.leaderboardUIOpened);
         Host.NoErrors();
     }
 

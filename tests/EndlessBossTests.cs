@@ -313,7 +313,12 @@ public class EndlessBossTests
         Assert.Equal("BossCampaign", SceneManager.GetActiveScene().name);
         for (int i = 0; i < 4; i++)
             Shoot(boss);
+        // A second bullet in the same step as the killing one: the boss dies once.
+        BulletController second = PoolUtils.Spawn<BulletController>(D("IRoBQjMECBoOFw=="), boss.transform.position, Quaternion.identity);
+        second.dmg = 1;
+        boss.SendMessage("OnTriggerEnter2D", second.GetComponent<Collider2D>());
         Engine.Run(2);
+        Assert.Equal(2, AchivermentManager.coutBossKill);
         Assert.Equal(2, PlayerPrefs.GetInt("StarBoss3"));
         Assert.Equal(1320, PlayerPrefs.GetInt("Gold"));
 

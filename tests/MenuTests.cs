@@ -270,6 +270,13 @@ public class MenuTests
         Obj().AddComponent<EventBackButton>().type = 1;
         Escape();
         Assert.True(pause == null);
+
+        // Home from the pause panel: the home scene runs at full speed.
+        GameManager.state = GameManager.State.Playing;
+        Click(Button(M.Pause, Obj(null, false)));
+        Click(Button(M.Home));
+        Host.Frames(1);
+        Assert.Equal(1f, Time.timeScale);
         Host.NoErrors();
     }
 
@@ -297,7 +304,7 @@ public class MenuTests
         Assert.False(s.custom.activeSelf);
         Click(s.levels[0]);
         Click(s.levels[1]);
-        Assert.Equal(4, GameManager.levelScene);
+        Assert.Equal(1, GameManager.levelScene);
         Engine.Run(2.5f);
         Assert.Equal(5, GameManager.levelScene);
         Assert.True(s.custom.activeSelf);
@@ -392,6 +399,11 @@ public class MenuTests
         Assert.Equal(0, ItemManager.startShip);
         ImageChange life = s.items[0].GetComponent<ImageChange>();
         Assert.Equal(life.sprites[0], life.GetComponent<SpriteRenderer>().sprite);
+
+        // Opened and closed with no ship picked: no ship is given.
+        s.custom.SetActive(true);
+        Click(Button(M.ClosePopup, s.custom));
+        Assert.Equal(0, PlayerPrefs.GetInt("NumSpaceship1"));
         Host.NoErrors();
     }
 
@@ -470,6 +482,7 @@ public class MenuTests
         Assert.Equal("$8", bundle.coinText.text);
         Click(Button(M.NoPopup, sale.gameObject));
         Assert.Equal(10f, sale.transform.position.y);
+        Assert.False(sale.pack[1].activeSelf);
         sale.Show(1);
         Host.Frames(10);
         Click(Button(M.YesPopup, sale.gameObject));

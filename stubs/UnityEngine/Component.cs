@@ -57,6 +57,11 @@ namespace UnityEngine
             foreach (Engine.InvokeEntry e in Engine.invokes) if (e.target == (object)this) e.cancelled = true;
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            foreach (Engine.InvokeEntry e in Engine.invokes) if (e.target == (object)this && e.name == methodName) e.cancelled = true;
+        }
+
         // Runs the routine at once up to its first yield; it then goes on in each frame's coroutine step.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
