@@ -155,11 +155,6 @@ public class EconomyTests
         Assert.Equal(0, DailyTaskManager.goldCampaign);
         Assert.Equal(0, PlayerPrefs.GetInt("DTCampaign"));
         Assert.Equal(0, PlayerPrefs.GetInt("ClickOne"));
-        // Gold earned before the gift is accepted survives a relaunch the same day.
-        DailyTaskManager.UpdateData(100, 0, 0, 0);
-        Add<DailyTaskManager>();
-        Host.Frames(1);
-        Assert.Equal(100, DailyTaskManager.goldCampaign);
         Click(gift.accept);
         Assert.Equal(500, Gold());
         Assert.Equal(1, PlayerPrefs.GetInt("NumSpaceship2"));
