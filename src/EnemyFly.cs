@@ -193,8 +193,8 @@ public class EnemyFly : MonoBehaviour
             BulletController bullet = collider.gameObject.GetComponent<BulletController>();
             if (checkHit)
             {
-                Jump();
                 checkHit = false;
+                Jump();
             }
             // Only bullet type 20 stuns, and only after the first path has finished.
             if (bullet.GetTypeBullet()==20 &&startCheckStun)
@@ -213,8 +213,8 @@ public class EnemyFly : MonoBehaviour
     {
         if (!checkHit)
             return;
-        Jump();
         checkHit = false;
+        Jump();
     }
 
     void Update()

@@ -12,6 +12,7 @@ public class GPSManager : SingletonGame<GPSManager>
     public List<string> LeaderBoards;
 
     public string usernamePVP = string.Empty;
+    private int signInRetries;
     // Start is called before the first frame update
     private void Start()
     {
@@ -37,10 +38,11 @@ public class GPSManager : SingletonGame<GPSManager>
                 }
 
             }
-            else
+            else if (signInRetries++ < 2)
             {
-                // On failure sign-in is not tried again here and the caller's callback is dropped;
-                // the next leaderboard request tries again.
+                // On failure sign-in is tried again at once, twice at most in a run; a retry drops
+                // the caller's callback, so it runs only if its own attempt succeeds.
+                Authenticate(null);
             }
         });
     }

@@ -449,7 +449,7 @@ public class EconomyTests
         Assert.Contains("Got 1 achievement instances", Host.Log);
         Assert.Equal(1, StandInSocial.achievementsUIOpened);
 
-        // A refused sign-in is not retried on its own and drops the board request; the next request
+        // A refused sign-in is retried twice at most and drops the board request; the next request
         // signs in and shows the board.
         Host.Begin();
         StandInSocial.refuses = true;
