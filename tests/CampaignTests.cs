@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using M = ButtonController.Method;
 
-// Jobs 5 and 6: campaign play and what follows a level.
+// Campaign play and what follows a level.
 public class CampaignTests
 {
     static string D(string s) { return EncryptManager.decode(s); }

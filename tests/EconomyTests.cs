@@ -8,7 +8,7 @@ using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 13-18: daily gift, daily tasks, achievements, ads, sign-in and boards, Facebook.
+// Daily gift, daily tasks, achievements, ads, sign-in and boards, Facebook.
 public class EconomyTests
 {
     static T Add<T>() where T : Component

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 7 (endless), 8 (boss fight) and 10 (bomb and shield): a play scene's objects, run by frames.
+// Endless, the boss fight, bomb and shield: a play scene's objects, run by frames.
 public class EndlessBossTests
 {
     static string D(string s) { return EncryptManager.decode(s); }

@@ -2,7 +2,7 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-// Job 19, the level tools: the exporters write JSON that SpawnEnemy and SpawnRock read back.
+// The level tools: the exporters write JSON that SpawnEnemy and SpawnRock read back.
 public class LevelToolTests
 {
     [Fact]

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using M = ButtonController.Method;
 
-// Jobs 2 (settings and pause), 3 (level select), 4 (loadout and go), 11 (coin shop), 12 (store).
+// Settings and pause, level select, loadout and go, the coin shop, the store.
 public class MenuTests
 {
     // The level select scene: levels 4..6 under a four-deep panel, the loadout dialog (item buttons, ship

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 1, the start: FirstScene, then the LoadStart managers, then the home scene with its camera.
+// The start: FirstScene, then the LoadStart managers, then the home scene with its camera.
 public class StartTests
 {
     static readonly string home = EncryptManager.decode("KwAASw==");

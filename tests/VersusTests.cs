@@ -6,7 +6,7 @@ using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 9, versus: MultiChoseLevel's online buttons and their gates, then a match over the Photon
+// Versus: MultiChoseLevel's online buttons and their gates, then a match over the Photon
 // stand-in from the room to its result. The scenes are placed on sceneLoaded as the engine would;
 // the peer's side is played by delivering its RPCs.
 public class VersusTests
