@@ -250,8 +250,7 @@ public class ButtonController : MonoBehaviour
     }
 
     /// <summary>
-    /// Same toggle pattern; the dialog shows goldPower (2000) and the deduction is a literal 2000,
-    /// so both must change together.
+    /// Same toggle pattern; the dialog shows and deducts goldPower (2000).
     /// </summary>
     public void ActiveSuper()
     {
@@ -277,7 +276,7 @@ public class ButtonController : MonoBehaviour
                 {
                     if (Singleton<GoldInapp>.Instance.CheckGold(goldPower))
                     {
-                        Singleton<GoldInapp>.Instance.UpdateGold(-2000);
+                        Singleton<GoldInapp>.Instance.UpdateGold(-goldPower);
                         ItemManager.superPower = true;
                         img.ChangeImage(1);
                     }
@@ -356,8 +355,7 @@ public class ButtonController : MonoBehaviour
         gob2.GetComponentInChildren<TextMesh>().text = "x" + ItemManager.numBoom;
     }
     /// <summary>
-    /// Shield toggle driving activeInvi; dialog shows goldSuper (3000) while the deduction is a
-    /// literal 3000.
+    /// Shield toggle driving activeInvi; the dialog shows and deducts goldSuper (3000).
     /// </summary>
     public void ActiveShied()
     {
@@ -383,7 +381,7 @@ public class ButtonController : MonoBehaviour
                 {
                     if (Singleton<GoldInapp>.Instance.CheckGold(goldSuper))
                     {
-                        Singleton<GoldInapp>.Instance.UpdateGold(-3000);
+                        Singleton<GoldInapp>.Instance.UpdateGold(-goldSuper);
                         ItemManager.activeInvi = true;
                         img.ChangeImage(1);
                     }
@@ -461,7 +459,7 @@ public class ButtonController : MonoBehaviour
         }
         if (Singleton<GoldInapp>.Instance.CheckGold(goldPower))
         {
-            Singleton<GoldInapp>.Instance.UpdateGold(-2000);
+            Singleton<GoldInapp>.Instance.UpdateGold(-goldPower);
             this.transform.parent.gameObject.SetActive(false);
             // Moves gob2 to a fixed local position before resuming; the same coordinates are used
             // in every revive path.
