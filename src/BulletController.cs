@@ -12,7 +12,7 @@ public class BulletController : MonoBehaviour
     public Sprite[] imageBull;
     public Collider2D[] coll;
     int typeBull;
-    float sec;
+    float destroyPending;
     public ParticleSystem effect;
     // Start is called before the first frame update
     void Start()
@@ -29,7 +29,7 @@ public class BulletController : MonoBehaviour
     /// <summary>
     /// Straight shots move at half speed. Homing shots use full speed.
     /// </summary>
-    public void setBull(int img, int box, float damage, float sp, Transform dir = null, int type = 0)
+    public void setBull(int img, int box, float damage, float sp, Transform target = null, int type = 0)
     {
         GetComponent<SpriteRenderer>().sprite = imageBull[img];
         coll[box].enabled = true;
@@ -39,11 +39,11 @@ public class BulletController : MonoBehaviour
         // Sprite 15 marks a short-lived sub-bullet that Update schedules for Destroy.
         if (img == 15)
         {
-            sec = 1;
+            destroyPending = 1;
         }
-        if (dir != null)
+        if (target != null)
         {
-            StartCoroutine(MoveDir(dir));
+            StartCoroutine(MoveDir(target));
         }
         else
         {
@@ -51,7 +51,7 @@ public class BulletController : MonoBehaviour
         }
     }
     
-    public void setBullet(float dmg, float sp, Transform dir = null, int type = 20)
+    public void setBullet(float dmg, float sp, Transform target = null, int type = 20)
     {
         typeBull = type;
         this.dmg = dmg;
@@ -66,9 +66,9 @@ public class BulletController : MonoBehaviour
             coll[0].enabled = true;
         }
         speed = sp;
-        if (dir != null)
+        if (target != null)
         {
-            StartCoroutine(MoveDir(dir));
+            StartCoroutine(MoveDir(target));
         }
         else
         {
@@ -79,16 +79,15 @@ public class BulletController : MonoBehaviour
     /// Each frame turns at most 5 degrees toward the target. Without an active target it snaps to
     /// straight up. It stops when the pooled object is deactivated.
     /// </summary>
-    private IEnumerator MoveDir(Transform dir)
+    private IEnumerator MoveDir(Transform target)
     {
         while (true)
         {
-            if (dir != null && dir.gameObject.activeSelf)
+            if (target != null && target.gameObject.activeSelf)
             {
                 // Lấy góc giữa 2 position và đặt góc
-                float targetAngle = GetZangleFromTwoPosition(this.transform, dir);
-                float currentAngle = 0f;
-                currentAngle = this.transform.eulerAngles.z;
+                float targetAngle = GetZangleFromTwoPosition(this.transform, target);
+                float currentAngle = this.transform.eulerAngles.z;
                 float angle = Mathf.MoveTowardsAngle(currentAngle, targetAngle, 5);
                 transform.SetEulerAnglesZ(angle);
             }
@@ -112,9 +111,7 @@ public class BulletController : MonoBehaviour
         // transform.up right.
         float angle = Mathf.Atan2(x, y) * Mathf.Rad2Deg;
 
-        angle = -Get360Angle(angle);
-
-        return angle;
+        return -Get360Angle(angle);
     }
     /// <summary>
     /// Wraps into 0–360; exactly 360 stays 360.
@@ -139,11 +136,11 @@ public class BulletController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(sec == 1)
+        if(destroyPending == 1)
         {
             // Uses a delay of 0.2 + 0.01 × (typeBull − 1) seconds: type 0 → 0.19s, type 2 → 0.21s.
             Invoke("Destroy", 0.2f + 0.01f * (typeBull - 1));
-            sec = 0;
+            destroyPending = 0;
         }    
 
         // Leaving the play area despawns without the hit effect.
@@ -176,10 +173,10 @@ public class BulletController : MonoBehaviour
         if (typeBull > 0 && typeBull < 20 && c.gameObject.tag == "Ebull" && c.gameObject.layer == LayerMask.NameToLayer("Enemy"))
         {
             // spawn affter hit
-            int random = (6 + ((typeBull - 1) / 7 * 2));
-            for (int i = 0; i < random; i++)
+            int subBulletCount = (6 + ((typeBull - 1) / 7 * 2));
+            for (int i = 0; i < subBulletCount; i++)
             {
-                FireSubBullet(transform.position, (360f / random) * i, dmg / random);
+                FireSubBullet(transform.position, (360f / subBulletCount) * i, dmg / subBulletCount);
             }
         }
 

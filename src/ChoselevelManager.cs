@@ -25,8 +25,8 @@ public class ChoselevelManager : MonoBehaviour
     IEnumerator ActiveClick()
     {
         yield return new WaitForSeconds(2f);
-        btnBoss.OnClickButton += new EventClickButton.ClickButton(HandleEventManagerOnClickBoss);
-        btnCampaign.OnClickButton += new EventClickButton.ClickButton(HandleEventManagerOnClickCampaign);
+        btnBoss.OnClickButton += HandleEventManagerOnClickBoss;
+        btnCampaign.OnClickButton += HandleEventManagerOnClickCampaign;
 
 
     }

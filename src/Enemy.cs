@@ -114,9 +114,7 @@ public class Enemy : MonoBehaviour
         // offset from its previous use.
         if (randomTimeShot != 0)
         {
-            float random1;
-            random1 = Random.Range(-randomTimeShot, randomTimeShot);
-            this.randomTimeShot = random1;
+            this.randomTimeShot = Random.Range(-randomTimeShot, randomTimeShot);
         }
         
         // Keeps the fire period (timeLoop plus the stored random offset) at 2 seconds or more.
@@ -128,8 +126,8 @@ public class Enemy : MonoBehaviour
 
     void Fire()
     {
-        EBull playerBullet = PoolUtils.Spawn<EBull>(EncryptManager.decode("IRoBQiYGDA4S"), this.transform.position, Quaternion.identity);
-        playerBullet.speed = speedBullet;
+        EBull enemyBullet = PoolUtils.Spawn<EBull>(EncryptManager.decode("IRoBQiYGDA4S"), this.transform.position, Quaternion.identity);
+        enemyBullet.speed = speedBullet;
     }
 
     void FireLoop()
@@ -157,8 +155,7 @@ public class Enemy : MonoBehaviour
         // 0.25 wide.
         if (hp < 0)
             hp = 0;
-        float valueHp = hp;
-        hpBoss.transform.localScale = new Vector3((valueHp) / maxHp, 1f, 1f);
+        hpBoss.transform.localScale = new Vector3(hp / maxHp, 1f, 1f);
     }
 
     public void SetAll(Enemy ene)
@@ -252,10 +249,10 @@ public class Enemy : MonoBehaviour
     {
         if (c.gameObject.tag == EncryptManager.decode("ARoBQg==") && GameManager.state == GameManager.State.Playing)
         {
-            BulletController dmg = c.gameObject.GetComponent<BulletController>();
+            BulletController bullet = c.gameObject.GetComponent<BulletController>();
             // Subtracts bullet damage directly; the bullet is destroyed after the death sequence
             // whether or not the enemy died.
-            hp -= dmg.dmg;
+            hp -= bullet.dmg;
 
             if (boss)
             {
@@ -321,7 +318,7 @@ public class Enemy : MonoBehaviour
                     Des();
                 }
             }
-            dmg.Destroy();
+            bullet.Destroy();
         }
     }
 

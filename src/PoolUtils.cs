@@ -11,38 +11,26 @@ public static class PoolUtils
 	public static T Spawn<T> (Transform transform, Vector3 position, Quaternion rotation)
 		where T : Component
 	{
-		Transform t = PoolManager.Pools[POOL_KEY].Spawn (transform, position, rotation);
-		T obj = t.GetComponent<T> ();
-
-		return obj;
+		return PoolManager.Pools[POOL_KEY].Spawn (transform, position, rotation).GetComponent<T> ();
 	}
 
-	public static T Spawn<T> (string prefapName, Vector3 position, Quaternion rotation, string poolkey = null)
+	public static T Spawn<T> (string prefabName, Vector3 position, Quaternion rotation, string poolkey = null)
 		where T : Component
 	{
 		if (poolkey != null) {
-			Transform t1 = PoolManager.Pools[poolkey].Spawn (prefapName, position, rotation);
-			T obj1 = t1.GetComponent<T> ();
-			return obj1;
+			return PoolManager.Pools[poolkey].Spawn (prefabName, position, rotation).GetComponent<T> ();
 		}
-		Transform t = PoolManager.Pools[POOL_KEY].Spawn (prefapName, position, rotation);
-		T obj = t.GetComponent<T> ();
-
-		return obj;
+		return PoolManager.Pools[POOL_KEY].Spawn (prefabName, position, rotation).GetComponent<T> ();
 	}
 
-	public static Transform Spawn (string prefapName, Vector3 position, Quaternion rotation)
+	public static Transform Spawn (string prefabName, Vector3 position, Quaternion rotation)
 	{
-		Transform t = PoolManager.Pools[POOL_KEY].Spawn (prefapName, position, rotation);
-
-		return t;
+		return PoolManager.Pools[POOL_KEY].Spawn (prefabName, position, rotation);
 	}
 
 	public static Transform Spawn (Transform transform, Vector3 position, Quaternion rotation)
 	{
-		Transform t = PoolManager.Pools[POOL_KEY].Spawn (transform, position, rotation);
-
-		return t;
+		return PoolManager.Pools[POOL_KEY].Spawn (transform, position, rotation);
 	}
 
 	/// <summary>

@@ -72,15 +72,14 @@ public class SpawnEnemy : MonoBehaviour
             }
             // The point count sets how many x and y entries from zero upward must exist, such as
             // x0 y0 through x2 y2 for three points.
-            Vector3[] p1 = new Vector3[int.Parse(datasFly[i][EncryptManager.decode("FwAZTw84CBcDFg==")].ToString())];
-            for (int a = 0; a < p1.Length; a++)
+            Vector3[] pathPoints = new Vector3[int.Parse(datasFly[i][EncryptManager.decode("FwAZTw84CBcDFg==")].ToString())];
+            for (int a = 0; a < pathPoints.Length; a++)
             {
-                float x1 = float.Parse(datasFly[i]["x" + a].ToString());
-                float y1 = float.Parse(datasFly[i]["y" + a].ToString());
-                Vector3 p = new Vector3(x1, y1, 0);
-                p1[a] = p;
+                float x = float.Parse(datasFly[i]["x" + a].ToString());
+                float y = float.Parse(datasFly[i]["y" + a].ToString());
+                pathPoints[a] = new Vector3(x, y, 0);
             }
-            enemyFlyObject.paths = p1;
+            enemyFlyObject.paths = pathPoints;
             // This zeroes only the spawn delay here; StartFly still gets the zero value.
             if (nowEndMove)
             {
