@@ -7,8 +7,8 @@ public class BossMove : MonoBehaviour
     public float speed;
     public float coutMove;
 
-    private float x1; // điểm chuyển động
-    private float x2; // điểm chuyển động
+    private float rightX; // điểm chuyển động
+    private float leftX; // điểm chuyển động
     // Start is called before the first frame update
     void Start()
     {
@@ -16,8 +16,8 @@ public class BossMove : MonoBehaviour
         if (speed == 0)
             speed = 3;
 
-        x1 = startPoint.position.x + coutMove;
-        x2 = startPoint.position.x - coutMove;
+        rightX = startPoint.position.x + coutMove;
+        leftX = startPoint.position.x - coutMove;
 
         transform.DOMove(startPoint.position, speed).SetEase(Ease.Linear).OnComplete(Move);
     }
@@ -32,15 +32,15 @@ public class BossMove : MonoBehaviour
     /// </summary>
     void Move()
     {
-        transform.DOMoveX(x1, 3f).SetEase(Ease.Linear).OnComplete(Move2);
+        transform.DOMoveX(rightX, 3f).SetEase(Ease.Linear).OnComplete(Move2);
     }
     void Move2()
     {
-        transform.DOMoveX(x2, 6f).SetEase(Ease.Linear).OnComplete(Move3);
+        transform.DOMoveX(leftX, 6f).SetEase(Ease.Linear).OnComplete(Move3);
     }
     void Move3()
     {
-        transform.DOMoveX(x1, 6f).SetEase(Ease.Linear).OnComplete(Move2);
+        transform.DOMoveX(rightX, 6f).SetEase(Ease.Linear).OnComplete(Move2);
     }
 
 

@@ -30,13 +30,13 @@ public class BulletAutoRelease : MonoBehaviour
         {
             return;
         }
-        bool check = false;
+        bool anyChildActive = false;
         for (int i = 0; i < transform.childCount; i++)
         {
             if (transform.GetChild(i).gameObject.activeInHierarchy)
-                check = true;
+                anyChildActive = true;
         }
-        if (!check)
+        if (!anyChildActive)
         {
             gameObject.SetActive(false);
         }

@@ -10,9 +10,9 @@ public class ChickenHair : MonoBehaviour {
     public float angleTrend;
     public float speedMove;
     float time;
-    int x;
-    int x1;
-    int x2;
+    int prevDir;
+    int curDir;
+    int nextDir;
     // Use this for initialization
     void Start () {
         AutoMove();
@@ -28,28 +28,28 @@ public class ChickenHair : MonoBehaviour {
     {
         // The Range arguments are floats, so the duration is any value in [2, 2.5].
         time = Random.Range(2, 2.5f);
-        x2 = Random.Range(0, 2);
+        nextDir = Random.Range(0, 2);
         // Forces the next direction back inward when within 2 units of the ±3.6 bounds.
-        if ((transform.position.x + 2) > 3.6f) x2 = 0;
-        if ((transform.position.x - 2) < -3.6f) x2 = 1;
-        // x, x1 and x2 are the previous, current and next directions (0 left, 1 right); the easing
-        // smooths turns, linear when all match.
-        if (x2 == x1 && x == x1)
+        if ((transform.position.x + 2) > 3.6f) nextDir = 0;
+        if ((transform.position.x - 2) < -3.6f) nextDir = 1;
+        // prevDir, curDir and nextDir are the previous, current and next directions (0 left, 1
+        // right); the easing smooths turns, linear when all match.
+        if (nextDir == curDir && prevDir == curDir)
         {
-            // 2*x1-1 maps direction 0 to -1 and 1 to +1.
-            transform.DOMoveX(transform.position.x + (2 * x1 - 1), time).SetEase(Ease.Linear).OnComplete(EndMove);
+            // 2*curDir-1 maps direction 0 to -1 and 1 to +1.
+            transform.DOMoveX(transform.position.x + (2 * curDir - 1), time).SetEase(Ease.Linear).OnComplete(EndMove);
         }
-        if (x2 == x1 && x != x1)
+        if (nextDir == curDir && prevDir != curDir)
         {
-            transform.DOMoveX(transform.position.x + (2 * x1 - 1), time).SetEase(Ease.InQuad).OnComplete(EndMove);
+            transform.DOMoveX(transform.position.x + (2 * curDir - 1), time).SetEase(Ease.InQuad).OnComplete(EndMove);
         }
-        if (x2 != x1 && x != x1)
+        if (nextDir != curDir && prevDir != curDir)
         {
-            transform.DOMoveX(transform.position.x + (2 * x1 - 1), time).SetEase(Ease.InOutQuad).OnComplete(EndMove);
+            transform.DOMoveX(transform.position.x + (2 * curDir - 1), time).SetEase(Ease.InOutQuad).OnComplete(EndMove);
         }
-        if (x2 != x1 && x == x1)
+        if (nextDir != curDir && prevDir == curDir)
         {
-            transform.DOMoveX(transform.position.x + (2 * x1 - 1), time).SetEase(Ease.OutQuad).OnComplete(EndMove);
+            transform.DOMoveX(transform.position.x + (2 * curDir - 1), time).SetEase(Ease.OutQuad).OnComplete(EndMove);
         }
         // Vertical drift per step is mostly downward, from -2 to +0.1.
         transform.DOMoveY(transform.position.y + Random.Range(-2f, 0.1f), time).SetEase(Ease.Linear);
@@ -61,8 +61,8 @@ public class ChickenHair : MonoBehaviour {
 
         // Shifts the direction history and starts the next step, so movement continues
         // indefinitely.
-        x = x1;
-        x1 = x2;
+        prevDir = curDir;
+        curDir = nextDir;
         AutoMove();
     }
 

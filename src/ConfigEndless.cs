@@ -19,7 +19,7 @@ public class ConfigEndless : MonoBehaviour {
 	
 	}
   
-    public void IsEndLess(int check)
+    public void IsEndLess(int lvl)
     {
         se = GetComponent<SpawnEnemy>();
         sr = GetComponent<SpawnRock>();
@@ -31,15 +31,15 @@ public class ConfigEndless : MonoBehaviour {
         // attached.
         if (se != null)
         {
-            se.IsEndLess(check);
+            se.IsEndLess(lvl);
         }
         else if (sr != null)
         {
-            sr.IsEndLess(check);
+            sr.IsEndLess(lvl);
         }
         else
         {
-            UpBonus(check);
+            UpBonus(lvl);
         }
         
     }
@@ -47,17 +47,17 @@ public class ConfigEndless : MonoBehaviour {
     {
         // Integer bonus, e.g. lvl 25 gives 10 + 1*3 - 5 = 8, lvl 10 gives 10, lvl 5 gives 10 - 3 -
         // 5 = 2.
-        int b = 10 + (lvl / 10 - 1) * 3 - lvl % 10;
+        int hpBonus = 10 + (lvl / 10 - 1) * 3 - lvl % 10;
         // Children with neither Enemy nor Stone are skipped.
         for (int i = 0; i < transform.childCount; i++)
         {
             if (transform.GetChild(i).GetComponent<Enemy>() != null)
             {
-                transform.GetChild(i).GetComponent<Enemy>().UpHp(b);
+                transform.GetChild(i).GetComponent<Enemy>().UpHp(hpBonus);
             }
             else if (transform.GetChild(i).GetComponent<Stone>() != null)
             {
-                transform.GetChild(i).GetComponent<Stone>().UpHp(b);
+                transform.GetChild(i).GetComponent<Stone>().UpHp(hpBonus);
             }
         }
     }

@@ -33,18 +33,18 @@ public class CreateDataRock : MonoBehaviour
             // Spawn delay from height above 8 divided by speed, e.g. y = 12 and speed 2 give 2.
             s.delayTime = (transform.GetChild(i).localPosition.y - 8f) / s.speed;
         
-            JsonData bird = new JsonData();
-            bird["x"] = s.x;
-            bird[EncryptManager.decode("EwofTQYGHScZCh4=")] = s.percentDrop;
-            bird[EncryptManager.decode("ChwpXAwY")] = s.isDrop;
-            bird[EncryptManager.decode("EwAEQBc=")] = s.point;
-            bird[EncryptManager.decode("FxYdSw==")] = s.type;
-            bird["hp"] = s.hp;
-            bird[EncryptManager.decode("EB8ISwc=")] = s.speed;
-            bird[EncryptManager.decode("BwoBTxo8AA4O")] = s.delayTime;
+            JsonData rockEntry = new JsonData();
+            rockEntry["x"] = s.x;
+            rockEntry[EncryptManager.decode("EwofTQYGHScZCh4=")] = s.percentDrop;
+            rockEntry[EncryptManager.decode("ChwpXAwY")] = s.isDrop;
+            rockEntry[EncryptManager.decode("EwAEQBc=")] = s.point;
+            rockEntry[EncryptManager.decode("FxYdSw==")] = s.type;
+            rockEntry["hp"] = s.hp;
+            rockEntry[EncryptManager.decode("EB8ISwc=")] = s.speed;
+            rockEntry[EncryptManager.decode("BwoBTxo8AA4O")] = s.delayTime;
             
             // Entries follow sibling order in the hierarchy.
-            jsonInstances.Add(bird);
+            jsonInstances.Add(rockEntry);
         }
         WriteJson(gameObject.name, jsonInstances);
     }

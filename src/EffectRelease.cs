@@ -5,16 +5,16 @@ using UnityEngine;
 /// </summary>
 public class EffectRelease : MonoBehaviour {
     public float time = 1;
-    float time3;
+    float timeLeft;
     // Use this for initialization
     void Start () {
-        time3 = time;
+        timeLeft = time;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-        time3 -= Time.deltaTime;
-        if (time3 < 0){
+        timeLeft -= Time.deltaTime;
+        if (timeLeft < 0){
             Destroy();
 
         }
@@ -22,7 +22,7 @@ public class EffectRelease : MonoBehaviour {
 
     void Destroy(){
         // The timer is reset before despawning so a reused instance runs for its full time again.
-        time3 = time;
+        timeLeft = time;
         PoolUtils.Despawn(transform, false);
     }
 }

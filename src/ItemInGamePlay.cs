@@ -66,12 +66,12 @@ public class ItemInGamePlay : Singleton<ItemInGamePlay>
         }
     }
 
-    IEnumerator DestroyStone(float delayTime, Stone ene)
+    IEnumerator DestroyStone(float delayTime, Stone stone)
     {
         yield return new WaitForSeconds(delayTime);
-        if (ene.gameObject.activeSelf && ene.hp > 0)
+        if (stone.gameObject.activeSelf && stone.hp > 0)
         {
-            ene.TakeDamage(1000);
+            stone.TakeDamage(1000);
         }
     }
 
@@ -114,24 +114,24 @@ public class ItemInGamePlay : Singleton<ItemInGamePlay>
         {
             return;
         }
-        int num = 0;
+        int shownCount = 0;
         if (ItemManager.activeBoom)
         {
             objBoom.SetActive(true);
-            num++;
+            shownCount++;
         }
         if (ItemManager.activeInvi)
         {
             objInvisiable.SetActive(true);
-            num++;
+            shownCount++;
         }
-        if (num == 0)
+        if (shownCount == 0)
         {
             return;
         }
         // A single button sits centred at (0,150). Two buttons sit at x -150 and x 150, and each
         // moves back to the centre when the parent's x is at or beyond -2.1 or 2.1 on its side.
-        if (num == 1)
+        if (shownCount == 1)
         {
             objBoom.transform.localPosition = new Vector3(0, 150, 0);
             objInvisiable.transform.localPosition = new Vector3(0, 150, 0);

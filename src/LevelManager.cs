@@ -7,11 +7,11 @@ using UnityEngine;
 /// then it is activated; when the wave object is destroyed the index advances.
 /// </summary>
 public class LevelManager : SingletonGame<LevelManager> {
-	private GameObject checkWave, wave;
+	private GameObject currentWave, wave;
 	public int waveLength;
 	public int level;
-	private int i;
-	private bool check;
+	private int waveIndex;
+	private bool waveShown;
 	public GameObject titleWave;
 	private bool startCheckNull;
 	public bool endless;
@@ -30,7 +30,7 @@ public class LevelManager : SingletonGame<LevelManager> {
 	}
 
 	public void StartSave() {
-		i = PlayerPrefs.GetInt (EncryptManager.decode("MA4bSzQJHwY=")) - 1;
+		waveIndex = PlayerPrefs.GetInt (EncryptManager.decode("MA4bSzQJHwY=")) - 1;
 		CreateEndless (true);
 	}
 	
@@ -40,25 +40,25 @@ public class LevelManager : SingletonGame<LevelManager> {
 			return;
 		}
 
-		// Nothing is checked until the first wave exists, so a null checkWave before then is not
+		// Nothing is checked until the first wave exists, so a null currentWave before then is not
 		// read as a cleared wave.
 		if (!startCheckNull) {
 			return;
 		}
 
-		if (checkWave != null) {
-			if (!check) {
+		if (currentWave != null) {
+			if (!waveShown) {
 				ShowWave ();
 			} 
 		} else {
-			// check is set by ShowWave, so the index advances once per shown wave, not every frame
+			// waveShown is set by ShowWave, so the index advances once per shown wave, not every frame
 			// the wave is null.
-			if (check) {
-				i++;
-				check = false;
-				// Only campaign can reach this; in endless i keeps growing past waveLength only if
+			if (waveShown) {
+				waveIndex++;
+				waveShown = false;
+				// Only campaign can reach this; in endless waveIndex keeps growing past waveLength only if
 				// waveLength is never matched.
-				if (i == waveLength) {
+				if (waveIndex == waveLength) {
 					if (multiPlayer) {
 						GameManager.state = GameManager.State.WinMulti;
 					} else {
@@ -83,68 +83,68 @@ public class LevelManager : SingletonGame<LevelManager> {
 				return;
 			}
 
-			int[] arr = SingletonPhoton<MultiPlayerController>.Instance.getDataWave();
-			// Multiplayer tier rises every 5 waves: i = 7 gives level 4.
-			int level = (i / 5) * 4;
+			int[] waveData = SingletonPhoton<MultiPlayerController>.Instance.getDataWave();
+			// Multiplayer tier rises every 5 waves: waveIndex = 7 gives level 4.
+			int level = (waveIndex / 5) * 4;
 
 			int bot, spawnNum;
 
-			// Every fifth wave (i = 4, 9, 14...) is a boss wave; i = 9 gives bot 8 and reads
-			// arr[9].
-			if ((i + 1) % 5 == 0) {
+			// Every fifth wave (waveIndex = 4, 9, 14...) is a boss wave; waveIndex = 9 gives bot 8 and reads
+			// waveData[9].
+			if ((waveIndex + 1) % 5 == 0) {
 				Debug.Log("Step1--------------------------");
-				bot = 4 * ((i / 5) + 1);
-				spawnNum = arr[(bot / 10) + 9];
+				bot = 4 * ((waveIndex / 5) + 1);
+				spawnNum = waveData[(bot / 10) + 9];
 				wave = (GameObject)Resources.Load ("DataBossMulti/LevelBoss" + bot + "-" + (spawnNum));
 			} else {
 				Debug.Log("Step2--------------------------");
-				// arr holds spawn numbers at 0..4 and bot offsets at 4..8 for the five non-boss
+				// waveData holds spawn numbers at 0..4 and bot offsets at 4..8 for the five non-boss
 				// slots; the two ranges share index 4.
-				bot = arr[(i % 5) + 4] + level;
-				spawnNum = arr [i % 5];
+				bot = waveData[(waveIndex % 5) + 4] + level;
+				spawnNum = waveData [waveIndex % 5];
 				wave = (GameObject)Resources.Load (EncryptManager.decode("LwobSw8=") + bot + "-" + (spawnNum));
 			}
 
 			Debug.Log("Step3--------------------------");
-			checkWave = Instantiate (wave, Vector3.zero, wave.transform.rotation);
-			checkWave.GetComponent<ConfigEndless>().IsEndLess(i);
+			currentWave = Instantiate (wave, Vector3.zero, wave.transform.rotation);
+			currentWave.GetComponent<ConfigEndless>().IsEndLess(waveIndex);
 
-			checkWave.SetActive (false);
+			currentWave.SetActive (false);
 			startCheckNull = true;
 
 			Singleton<LifeManager>.Instance.UpdateTime();
 
-			SingletonPhoton<MultiPlayerController>.Instance.SendWave(i+1);
+			SingletonPhoton<MultiPlayerController>.Instance.SendWave(waveIndex+1);
 
 			// Being 10 or more waves ahead of the peer ends the match as a win.
-			if (i - 9 >= Singleton<MultiPeerInfo>.Instance.getWave()) {
+			if (waveIndex - 9 >= Singleton<MultiPeerInfo>.Instance.getWave()) {
 				Singleton<GameManager>.Instance.ShowWinMulti();
 			}
 
 			StartCoroutine(SendWave());
 		} else {
 			Debug.Log("Step4--------------------------");
-			// Single-player tier rises every 10 waves, starting at 5: i = 12 gives level 9, plus
+			// Single-player tier rises every 10 waves, starting at 5: waveIndex = 12 gives level 9, plus
 			// the random 0..3 waveNum.
-			int level = (i / 10) * 4 + 5;
+			int level = (waveIndex / 10) * 4 + 5;
 			int bot = level + waveNum;
 
-			// Every tenth wave (i = 9, 19...) replaces bot with a boss id 4, 8, 12...
-			if ((i + 1) % 10 == 0) {
+			// Every tenth wave (waveIndex = 9, 19...) replaces bot with a boss id 4, 8, 12...
+			if ((waveIndex + 1) % 10 == 0) {
 				Debug.Log("Step5--------------------------");
-				bot = 4 * ((i / 10) + 1);
+				bot = 4 * ((waveIndex / 10) + 1);
 			}
 
 			Debug.Log("Step6--------------------------");	
-			wave = (GameObject)Resources.Load (EncryptManager.decode("LwobSw8=") + bot + "-" + (i % 10 + 1));
+			wave = (GameObject)Resources.Load (EncryptManager.decode("LwobSw8=") + bot + "-" + (waveIndex % 10 + 1));
 
-			checkWave = Instantiate (wave, Vector3.zero, wave.transform.rotation);
-			checkWave.GetComponent<ConfigEndless>().IsEndLess(i);
+			currentWave = Instantiate (wave, Vector3.zero, wave.transform.rotation);
+			currentWave.GetComponent<ConfigEndless>().IsEndLess(waveIndex);
 
-			checkWave.SetActive (false);
+			currentWave.SetActive (false);
 			startCheckNull = true;
 
-			coutWave = i + 1;
+			coutWave = waveIndex + 1;
 
 			Singleton<GameManager>.Instance.SaveEndless();
 		}
@@ -159,11 +159,11 @@ public class LevelManager : SingletonGame<LevelManager> {
 	}
 
 	private void Create() {
-		coutWave = i + 1;
-		wave = (GameObject)Resources.Load (EncryptManager.decode("LwobSw8=") + level + "-" + (i+1));
+		coutWave = waveIndex + 1;
+		wave = (GameObject)Resources.Load (EncryptManager.decode("LwobSw8=") + level + "-" + (waveIndex+1));
 
-		checkWave = Instantiate (wave, Vector3.zero, wave.transform.rotation);
-		checkWave.SetActive (false);
+		currentWave = Instantiate (wave, Vector3.zero, wave.transform.rotation);
+		currentWave.SetActive (false);
 		startCheckNull = true;
 	}
 
@@ -184,20 +184,20 @@ public class LevelManager : SingletonGame<LevelManager> {
 	/// </summary>
 	private IEnumerator SendWave() {
 		yield return new WaitForSeconds (1.5f);
-		coutWave = i+1;
+		coutWave = waveIndex+1;
 	}
 
 	public void UpdateWave() {
-		coutWave = i + 1;
+		coutWave = waveIndex + 1;
 	}
 
 	private void ShowWave() {
 		if (endless) {
-			titleWave.GetComponent<tk2dTextMesh> ().text = (i+1) + string.Empty;
+			titleWave.GetComponent<tk2dTextMesh> ().text = (waveIndex+1) + string.Empty;
 		} else {
-			titleWave.GetComponent<tk2dTextMesh> ().text = (i+1) + "/" + waveLength;
+			titleWave.GetComponent<tk2dTextMesh> ().text = (waveIndex+1) + "/" + waveLength;
 		}
-		check = true;
+		waveShown = true;
 		titleWave.SetActive (true);
 		// Calls Show by name after the title has been visible for two seconds.
 		Invoke (EncryptManager.decode("MAcCWQ=="), 2f);
@@ -205,6 +205,6 @@ public class LevelManager : SingletonGame<LevelManager> {
 
 	private void Show() {
 		titleWave.SetActive (false);
-		checkWave.SetActive (true);
+		currentWave.SetActive (true);
 	}
 }

@@ -30,10 +30,10 @@ public class PlayerController : MonoBehaviour
             return;
         sec = 0;
         // One more bullet every three power levels, fanned 5 degrees apart.
-        int num = levelBull / 3 + 1;
-        for (int i = 0; i < num; i++)
+        int bulletCount = levelBull / 3 + 1;
+        for (int i = 0; i < bulletCount; i++)
         {
-            float rot = (i - (num - 1) / 2f) * 5f;
+            float rot = (i - (bulletCount - 1) / 2f) * 5f;
             BulletController bull = PoolUtils.Spawn<BulletController>(EncryptManager.decode("IRoBQjMECBoOFw=="), transform.position, Quaternion.Euler(new Vector3(0, 0, rot)));
             bull.setBull(typeBull, 0, damage, speedBullet, null, typeBull + 1);
         }

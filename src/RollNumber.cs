@@ -7,7 +7,7 @@ using UnityEngine;
 public class RollNumber : MonoBehaviour {
 	public int begin;
 	public int end;
-	float tmp;
+	float current;
 	float speed;
 	public bool hightScore;
 	public bool highWave;
@@ -15,7 +15,7 @@ public class RollNumber : MonoBehaviour {
 	public TextMesh mesh;
 	float sec;
 	float timeRoll=1f;
-	bool roll;
+	bool rollDone;
 	void Start () {
 	
 	}
@@ -23,49 +23,49 @@ public class RollNumber : MonoBehaviour {
 	void OnEnable () {
 		// Speed is the whole span per second; rolling 0 to 500 in one second adds 500 per second.
 		speed = end - begin;
-		tmp = begin;
+		current = begin;
 		if (hightScore) {
-			roll = true;
+			rollDone = true;
 			mesh.text = PlayerPrefs.GetInt (EncryptManager.decode("KwYKRjALBhEO") + GameManager.levelScene,0) + string.Empty;
 		}
 		if (highWave) {
-			roll = true;
+			rollDone = true;
 			mesh.text = PlayerPrefs.GetInt (EncryptManager.decode("KwYKRjQJHwY="),1) + string.Empty;
 		}
 	}
 
 	public void SetRoll(){
-		roll = false;
+		rollDone = false;
 		begin = 0;
-		tmp = begin;
+		current = begin;
 	}
 	void Update () {
-		// Here roll set to true means finished, so Update stops.
-		if (roll) {
+		// Update stops once the roll is done.
+		if (rollDone) {
 			return;
 		}
 		sec += Time.deltaTime;
-		if ((int)tmp != end) {
-			tmp += Time.deltaTime * speed;
+		if ((int)current != end) {
+			current += Time.deltaTime * speed;
 			// Snaps to end once the time runs out, or once the value drops to zero or below while
 			// counting down.
-			if (sec >= timeRoll || tmp <= 0) {
-				tmp = end;
+			if (sec >= timeRoll || current <= 0) {
+				current = end;
 				begin = end;
-				roll = true;
+				rollDone = true;
 			}
-			mesh.text = (int)tmp + string.Empty;
+			mesh.text = (int)current + string.Empty;
 
 		}
 	}
 
 	public void Roll(int start,int finish,float time=1f){
 		sec = 0;
-		roll = false;
+		rollDone = false;
 		begin = start;
 		end = finish;
 		speed = (end - begin) / time;
-		tmp = begin;
+		current = begin;
 		timeRoll = time;
 	}
 

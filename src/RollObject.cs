@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class RollObject : MonoBehaviour {
 	bool roll;
-	Vector3 tmp;
+	Vector3 euler;
 	public float speedRoll;
 	// Use this for initialization
 	void Start () {
@@ -15,14 +15,14 @@ public class RollObject : MonoBehaviour {
 	/// </summary>
 	void OnEnable(){
 		roll = true;
-		tmp = transform.localRotation.eulerAngles;
+		euler = transform.localRotation.eulerAngles;
 	}
 
 	void Update () {
 		if (roll) {
 			// speedRoll is in degrees per second around z.
-			tmp.z += Time.deltaTime * speedRoll;
-			transform.localRotation = Quaternion.Euler (tmp);
+			euler.z += Time.deltaTime * speedRoll;
+			transform.localRotation = Quaternion.Euler (euler);
 		}
 	}
 }

@@ -40,7 +40,7 @@ public class SpawnRock : MonoBehaviour
     }
     IEnumerator SPawn(StoneObject stoneObject)
     {
-        bool checkRL = false;
+        bool wasPaused = false;
         // checkt is shared across all rock coroutines, and each new one resets it.
         checkt = 0;
         while (GameManager.state == GameManager.State.Pause)
@@ -52,10 +52,10 @@ public class SpawnRock : MonoBehaviour
         yield return new WaitForSeconds(stoneObject.delayTime);
         while (GameManager.state == GameManager.State.Pause)
         {
-            checkRL = true;
+            wasPaused = true;
             yield return null;
         }
-        if (checkRL)
+        if (wasPaused)
         {
             // After a pause the wait is adjusted using elapsed time, the game-over time and a
             // two-second offset.
