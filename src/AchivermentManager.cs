@@ -67,17 +67,17 @@ public class AchivermentManager : Singleton<AchivermentManager>
         timesPassWaveCampaign = PlayerPrefs.GetInt("timesPassWaveCampaign", 0);
         coutChickenKill = PlayerPrefs.GetInt("coutChickenKill", 0);
         coutBossKill = PlayerPrefs.GetInt("coutBossKill", 0);
-        string myString = data.text;
+        string tableText = data.text;
         // Every line, including any trailing one, needs four tab-separated columns: title, gold,
         // id and target count. A shorter line throws on the column reads.
-        string[] linesOfString = myString.Split('\n');
-        for (int i = 0; i < linesOfString.Length; i++)
+        string[] lines = tableText.Split('\n');
+        for (int i = 0; i < lines.Length; i++)
         {
-            string[] oneLine = linesOfString[i].Split('\t');
-            listContent.Add(oneLine[0]);
-            goldMake.Add(oneLine[1]);
-            idsAchivement.Add(oneLine[2]);
-            checkNum.Add(oneLine[3]);
+            string[] columns = lines[i].Split('\t');
+            listContent.Add(columns[0]);
+            goldMake.Add(columns[1]);
+            idsAchivement.Add(columns[2]);
+            checkNum.Add(columns[3]);
         }
 
         // Progress keys are rewritten as soon as the table loads, so the achievement list and

@@ -11,9 +11,9 @@ public class DailyGiftManager : MonoBehaviour
     public ImageChange[] listChange;
     public EventClickButton accept;
     public static bool checkDaily;
-    bool showDaily;
+    bool giftAccepted;
     public static int dayReturn;
-    int cout;
+    int consecutiveDays;
     int activeDay;
     /// <summary>
     /// Indexed by dayReturn, so it needs exactly seven entries; days 3 and 6 pay items only.
@@ -36,7 +36,7 @@ public class DailyGiftManager : MonoBehaviour
         else
         {
             dayReturn = PlayerPrefs.GetInt("DayReturn", 0);
-            cout = PlayerPrefs.GetInt("AllDayReturn", 0);
+            consecutiveDays = PlayerPrefs.GetInt("AllDayReturn", 0);
             // An earlier year or a day already seen ends Start here, so the panel is not shown or
             // slid in.
             if (System.DateTime.Now.Year < PlayerPrefs.GetInt("Year"))
@@ -51,11 +51,11 @@ public class DailyGiftManager : MonoBehaviour
             // AllDayReturn counts consecutive days; any gap resets it to 0.
             if (System.DateTime.Now.DayOfYear == (PlayerPrefs.GetInt("Day") + 1))
             {
-                cout++;
+                consecutiveDays++;
             }
             else
             {
-                cout = 0;
+                consecutiveDays = 0;
             }
             // dayReturn stays within 0..6, wrapping back to 0 after day 6.
             if (dayReturn < 6)
@@ -98,8 +98,8 @@ public class DailyGiftManager : MonoBehaviour
     /// </summary>
     void HanderAcceptButton()
     {
-        if (showDaily) return;
-        showDaily = true;
+        if (giftAccepted) return;
+        giftAccepted = true;
         makeEnd.PlaySound();
         listChange[dayReturn].StopFade();
         listChange[dayReturn].ChangeImage(1);
@@ -108,7 +108,7 @@ public class DailyGiftManager : MonoBehaviour
         PlayerPrefs.SetInt("Year", System.DateTime.Now.Year);
         PlayerPrefs.SetInt("DayReturn", dayReturn);
         PlayerPrefs.SetInt("ActiveDay", activeDay);
-        PlayerPrefs.SetInt("AllDayReturn", cout);
+        PlayerPrefs.SetInt("AllDayReturn", consecutiveDays);
         Singleton<GoldInapp>.Instance.UpdateGold(goldGift[dayReturn]);
         switch (dayReturn)
         {

@@ -44,13 +44,13 @@ public class DialogSpaceshipBegin : Singleton<DialogSpaceshipBegin> {
     }
 
     private void UpdateItem(){
-        Color savePos = Color.white;
-        savePos.a = 1;
+        Color opaqueWhite = Color.white;
+        opaqueWhite.a = 1;
         for (int i = 0; i < spaceShip.Length; i++){
             // coutItem and spriteSpaceship must be at least as long as spaceShip. Key i + 2 lines
             // up with ships 2..7.
             coutItem[i].text = "X" + PlayerPrefs.GetInt("NumSpaceship" + (i+2), 0);
-            spriteSpaceship[i].color = savePos;
+            spriteSpaceship[i].color = opaqueWhite;
         }    
 
     }
@@ -60,9 +60,9 @@ public class DialogSpaceshipBegin : Singleton<DialogSpaceshipBegin> {
         showUi.ChangeImage(index + 1);
         showUi.transform.parent.gameObject.GetComponent<ImageChange>().ChangeImage(1);
         UpdateItem();
-        Color savePos = Color.white;
-        savePos.a = 1;
-        spriteSpaceship[index].color = savePos;
+        Color opaqueWhite = Color.white;
+        opaqueWhite.a = 1;
+        spriteSpaceship[index].color = opaqueWhite;
     }
 
 	void Update () {

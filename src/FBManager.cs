@@ -58,9 +58,9 @@ public class FBManager : SingletonGame<FBManager>
         
     }
 
-    public void PutEventFB(string appevent,float value = 0, Dictionary<string, object> des = null)
+    public void PutEventFB(string appevent,float value = 0, Dictionary<string, object> parameters = null)
     {
-        FB.LogAppEvent(appevent, value, des);
+        FB.LogAppEvent(appevent, value, parameters);
     }
 
 }

@@ -102,14 +102,14 @@ public class GPSManager : SingletonGame<GPSManager>
 
     public void PutHighestScore()
     {
-        int num = 0;
+        int totalScore = 0;
         for (int i = 1; i <= 60; i++)
         {
             // Sums the per-level values for levels 1 to 60; a level with no stored key counts as
             // 0, so unplayed levels add nothing.
-            num += PlayerPrefs.GetInt(EncryptManager.decode("KwYKRjALBhEO") + i, 0);
+            totalScore += PlayerPrefs.GetInt(EncryptManager.decode("KwYKRjALBhEO") + i, 0);
         }
-        PutScore(num, LeaderBoards[1]);
+        PutScore(totalScore, LeaderBoards[1]);
     }
 
     public void PutHighestWave(int wave)
@@ -119,25 +119,25 @@ public class GPSManager : SingletonGame<GPSManager>
 
     public void PutHighStar()
     {
-        int num = PlayerPrefs.GetInt("SumStar", 0);
+        int sumStar = PlayerPrefs.GetInt("SumStar", 0);
         // Each call adds one to the stored star total before submitting, so calling it twice for
         // one star counts that star twice.
-        num++;
-        PlayerPrefs.SetInt("SumStar", num);
-        PutScore(num, LeaderBoards[3]);
+        sumStar++;
+        PlayerPrefs.SetInt("SumStar", sumStar);
+        PutScore(sumStar, LeaderBoards[3]);
     }
 
     public void PutPvP()
     {
-        int num = PlayerPrefs.GetInt("WinMulti", 0);
-        int num2 = PlayerPrefs.GetInt("LoseMulti", 0);
+        int wins = PlayerPrefs.GetInt("WinMulti", 0);
+        int losses = PlayerPrefs.GetInt("LoseMulti", 0);
         // Wins minus losses, floored at 0: 3 wins and 7 losses submit 0, not -4.
-        int num3 = num - num2;
-        if (num3 < 0)
+        int netWins = wins - losses;
+        if (netWins < 0)
         {
-            num3 = 0;
+            netWins = 0;
         }
-        PutScore(num3, LeaderBoards[4]);
+        PutScore(netWins, LeaderBoards[4]);
     }
 
 

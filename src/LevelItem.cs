@@ -41,20 +41,20 @@ public class LevelItem : MonoBehaviour
             }
         }
     }
-    int x = 1;
+    int fadeDirection = 1;
     void Update()
     {
         if (isFade)
         {
             // Alpha swings between about 0.4 and 1, at 2 units per second.
-            color.a += Time.deltaTime * x * 2;
+            color.a += Time.deltaTime * fadeDirection * 2;
             if (color.a >= 0.99f)
             {
-                x = -1;
+                fadeDirection = -1;
             }
             if (color.a <= 0.399f)
             {
-                x = 1;
+                fadeDirection = 1;
             }
             img.color = color;
         }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 public class LoadingController : MonoBehaviour {
-	private AsyncOperation checkLoad;
+	private AsyncOperation loadOperation;
 	private Image imageUi;
 	public bool endless, boss, multi;
 
@@ -12,22 +12,22 @@ public class LoadingController : MonoBehaviour {
 		// The scene chosen depends on the first true flag in order endless, boss, multi.
 		imageUi = GetComponent<Image> ();
 		if (endless) {
-			checkLoad = SceneManager.LoadSceneAsync (EncryptManager.decode("JgEJYgYbGg=="));
+			loadOperation = SceneManager.LoadSceneAsync (EncryptManager.decode("JgEJYgYbGg=="));
 		} else if (boss) {
-			checkLoad = SceneManager.LoadSceneAsync ("BossCampaign");
+			loadOperation = SceneManager.LoadSceneAsync ("BossCampaign");
 		} else if (multi) {
-			checkLoad = SceneManager.LoadSceneAsync ("MultiPlayerGame");
+			loadOperation = SceneManager.LoadSceneAsync ("MultiPlayerGame");
 			ItemManager.isLoadingMulti = true;
 		} else {
-			checkLoad = SceneManager.LoadSceneAsync (EncryptManager.decode("LwobSw8="));
+			loadOperation = SceneManager.LoadSceneAsync (EncryptManager.decode("LwobSw8="));
 		}
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		// Async progress alone stops short of full, so the bar is set to 1 once done.
-		if (!checkLoad.isDone) {
-			imageUi.fillAmount = checkLoad.progress;   
+		if (!loadOperation.isDone) {
+			imageUi.fillAmount = loadOperation.progress;   
 		} else {
 			imageUi.fillAmount = 1;
 		}

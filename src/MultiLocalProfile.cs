@@ -9,13 +9,13 @@ public class MultiLocalProfile : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		string name = Social.localUser.userName;
+		string userName = Social.localUser.userName;
 
 		// Names are cut to nine characters to fit the label.
-		if (name.Length > 9) {
-			nameLocal.text = name.Substring(0, 9);
+		if (userName.Length > 9) {
+			nameLocal.text = userName.Substring(0, 9);
 		} else {
-			nameLocal.text = name;
+			nameLocal.text = userName;
 		}
 
 		cp.text = (ItemManager.combatPower * 10) + string.Empty;
@@ -27,7 +27,7 @@ public class MultiLocalProfile : MonoBehaviour {
 	}
 
 	private IEnumerator LoadImage(string AvatarURL){
-		Texture2D mImage;
+		Texture2D avatarTexture;
 
 		if (!string.IsNullOrEmpty(AvatarURL)){
 			WWW www = new WWW(AvatarURL);
@@ -35,18 +35,18 @@ public class MultiLocalProfile : MonoBehaviour {
 				yield return null;
 			}
 			if (www.error == null){
-				mImage = www.texture;  
+				avatarTexture = www.texture;  
 			} else {
-				mImage = Texture2D.blackTexture;
+				avatarTexture = Texture2D.blackTexture;
 				Debug.Log("Error downloading image: " + www.error);
 			}
 		} else {
 			Debug.Log("No URL found.");
-			mImage = Texture2D.blackTexture;
+			avatarTexture = Texture2D.blackTexture;
 		}
 
 		// Any failure falls back to a black texture, so a sprite is always set.
-		avata.sprite = Sprite.Create(mImage, new Rect(0, 0, 96, 96), new Vector2(0.5f, 0.5f));
+		avata.sprite = Sprite.Create(avatarTexture, new Rect(0, 0, 96, 96), new Vector2(0.5f, 0.5f));
 	}
 	
 	// Update is called once per frame

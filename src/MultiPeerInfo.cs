@@ -65,22 +65,20 @@ public class MultiPeerInfo : Singleton<MultiPeerInfo> {
 		sec = 1f;
 		timeFade = 6f;
 		Color cl = Color.white;
-		Color cl2 = life2.GetComponent<SpriteRenderer>().color;
-		Color cl3 = life3.GetComponent<SpriteRenderer>().color;
 		cl.a = 1;
 		life1.GetComponent<SpriteRenderer>().color = cl;
 		life2.GetComponent<SpriteRenderer>().color = cl;
 		life3.GetComponent<SpriteRenderer>().color = cl;
 	}
 
-	private void Fade(float y) {
+	private void Fade(float alphaStep) {
 		Color cl = life1.GetComponent<SpriteRenderer>().color;
 		// The fade direction flips each whole second, so the icons blink while timeFade counts
 		// down.
 		if (timeFade % 2 == 0) {
-			y = -1f * y;
+			alphaStep = -1f * alphaStep;
 		}
-		cl.a += y;
+		cl.a += alphaStep;
 		life1.GetComponent<SpriteRenderer>().color = cl;
 		life2.GetComponent<SpriteRenderer>().color = cl;
 		life3.GetComponent<SpriteRenderer>().color = cl;

@@ -6,8 +6,8 @@ public class SoundFollow : MonoBehaviour {
 	/// </summary>
 	public static bool isMusic;
 	public static bool isSound;
-	bool checkMusic;
-	bool checkMusic2;
+	bool musicPlaying;
+	bool musicPaused;
 	public bool musicNotSound;
 	public bool playOnAwake;
 	public bool randomMusic;
@@ -45,16 +45,16 @@ public class SoundFollow : MonoBehaviour {
 	void PlayMusic(){
 		// The two flags make Play and Pause fire only on a change, so music is not restarted every
 		// frame.
-		if(!checkMusic)
+		if(!musicPlaying)
 			GetComponent<AudioSource>().Play ();
-		checkMusic = true;
-		checkMusic2 = false;
+		musicPlaying = true;
+		musicPaused = false;
 	}
 	void PauseMusic(){
-		if(!checkMusic2)
+		if(!musicPaused)
 		GetComponent<AudioSource>().Pause ();
-		checkMusic2 = true;
-		checkMusic = false;
+		musicPaused = true;
+		musicPlaying = false;
 	}
 	public void PlaySound(){
 		if((PlayerPrefs.GetInt (EncryptManager.decode("MAAYQAc="), 0)==0))
